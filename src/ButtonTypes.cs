@@ -1,0 +1,5 @@
+public enum ButtonTypes {
+    NotDefined,
+    Previous,
+    Next,
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEditor;
+
+[System.Serializable]
+public class Eye_Body_Part_Template_Class
+{
+    public string NAME;
+    public string ID;
+    public string TYPE;
+    public string COLOR;
+    public float AIM_ACCURACY;
+}

@@ -1,0 +1,16 @@
+using UnityEngine.EventSystems;
+
+using UnityEngine;
+
+
+public class FollowMouse : MonoBehaviour
+
+{
+    // Update is called once per frame
+
+    void Update()
+
+    {
+        this.transform.position = Input.mousePosition;
+    }
+}

@@ -1,0 +1,6 @@
+namespace IxvaVo {
+    public struct Astral_Plane {
+        public Upper_Planes upper_Planes;
+        public Lower_Planes lower_Planes;
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace IxvaVo
+{
+    // Act as a character controller for movement and buffs
+    public class Fighter_Class : MonoBehaviour
+    {
+        // Calling in the Scriptable data and create instance packets via data-base script
+        [SerializeField] public GameClassTemplate FIGHTER_CLASS_DATA;        // ScriptTable-Object For dynamic data
+
+        public GlobalUser thisGlobalUser;
+
+        public void Set_Default_Values(GlobalUser globalUser) 
+        {
+            thisGlobalUser = globalUser;
+
+        }
+
+        public void _Update() {
+            thisGlobalUser.device_User_CharacterController_Heavy_Movement.Move();
+        }
+    }
+}

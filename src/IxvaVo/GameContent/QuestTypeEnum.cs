@@ -1,0 +1,9 @@
+namespace IxvaVo.GameContent {
+    public enum QuestTypeEnum {
+        delivery,
+        escort,
+        puzzle,
+        tutorial,
+        exploration
+    }   
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+
+namespace IxvaVo
+{
+    [System.Serializable]
+    public struct Hud_Menu
+    {
+
+        public Hud_Section_A_Character_Status_Hud Character_Status_Hud;
+
+        //Section A =============================================================================================
+        public void onMouseDrag_Power_Stack_Indicator() { }
+        public void onMouseDrag_Rage_Meter() { }
+        public void onMouseDrag_PassiveBuff_Indicator() { }
+
+        //Section B =============================================================================================
+        public void onMouseDrag_Artifact_Slot() { }
+
+        //Section C =============================================================================================
+        public void onMouseDrag_Steakth_Meter() { }
+        public void onMouseDrag_Oxygen_Meter() { }
+        public void onMouseDrag_Tabtarget_Player_Damage_Metigation_Button_And_Bar() { }
+        public void onMouseDrag_Potion_Mount_Status_Bars() { }
+        public void onMouseDrag_Mount_Power_Action_Button() { }
+
+        //Section D =============================================================================================
+        public void onMouseDrag_Action_Table() { }
+
+        //Section E =============================================================================================
+        public void onMouseDrag_Action_Builder_Timeline() { }
+
+    }
+}

@@ -1,0 +1,5 @@
+namespace IxvaVo {
+    public interface HealthListener_Interface {
+        void ReceiveDataFor(Entity entityScript);
+    }
+}

@@ -1,0 +1,5 @@
+namespace IxvaVo {
+    public interface IDamagable {
+        void TakeDamage(float amount);
+    }
+}

@@ -1,0 +1,7 @@
+namespace IxvaVo {
+    public enum KeyBind_Ability_Category {
+        Undefined,
+        Generic,
+        Music
+    }   
+}

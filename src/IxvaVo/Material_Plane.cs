@@ -1,0 +1,5 @@
+namespace IxvaVo {
+    public struct Material_Plane {
+        public NeverRage neverRage;
+    }
+}

@@ -1,0 +1,5 @@
+namespace IxvaVo {
+    public struct Positive_Plane {
+        public Elysium _Elysium;
+    }
+}

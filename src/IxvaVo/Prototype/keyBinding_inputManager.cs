@@ -1,0 +1,9 @@
+using UnityEngine;
+namespace IxvaVo.Prototype
+{
+    using UnityEngine;
+
+    public class keyBinding_inputManager : MonoBehaviour
+    {
+    }
+}

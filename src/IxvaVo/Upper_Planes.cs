@@ -1,0 +1,5 @@
+namespace IxvaVo {
+    public struct Upper_Planes {
+        public Positive_Plane positive_Plane;
+    }
+}

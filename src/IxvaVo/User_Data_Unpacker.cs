@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace IxvaVo
+{
+    public class User_Data_Unpacker : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace MelvoLor
+{
+    [System.Serializable]
+    public class DratelinNetEvent_UDP
+    {
+        public string event_name;
+        public string data_type;
+        public string callbackMsg;
+        public string RawData;
+        public JSONObject data(){
+            return new JSONObject(RawData);
+        }
+    }
+
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using System.Collections.Generic;
+namespace MelvoLor{
+	[System.Serializable]
+	public class DratelinNet_Frame
+	{
+		public Queue<IxvaVo.Dratelin_Net_Input_Sequence_Renderer> Frame_Input_Sequence_Renderers = new Queue<IxvaVo.Dratelin_Net_Input_Sequence_Renderer>();
+		public Queue<IxvaVo.Dratelin_Net_Input_Sequence_Renderer> Frame_Input_Sequence_Renderers_Awaiting_Acknowledgement = new Queue<IxvaVo.Dratelin_Net_Input_Sequence_Renderer>();
+		public Queue<IxvaVo.Dratelin_Net_Input_Sequence_Renderer> Acknowledged_Input_Sequence_Renderers = new Queue<IxvaVo.Dratelin_Net_Input_Sequence_Renderer>();
+		public int Default_Resent_Amount = new int();
+		public int Total_Resent = new int();
+		public bool isAcknowledge = false;
+	}
+}

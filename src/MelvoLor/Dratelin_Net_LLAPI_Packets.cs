@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace MelvoLor{
+	public class Dratelin_Net_LLAPI_Packets
+	{ 
+		
+	}
+}

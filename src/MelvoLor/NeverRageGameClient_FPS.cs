@@ -1,0 +1,6 @@
+namespace MelvoLor {
+    public enum NeverRageGameClient_FPS {
+        SixtyFPS,
+        ThirtyFPS
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+
+public class PopUpText_Ref_Parent : MonoBehaviour
+{
+    void Start()
+    {
+      
+    }
+
+    void Update()
+    {
+      
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu (fileName = "SpellDataBaseTemplate", menuName = "Template/SpellIconsDataBase")]
+public class SpellDataBase_Template : ScriptableObject
+{
+    public Sprite EmberSprite;
+}

@@ -1,0 +1,4 @@
+using MelvoLor.Process;
+using Michsky.MUIP;
+using Unity.VisualScripting;
+using UnityEngine;
