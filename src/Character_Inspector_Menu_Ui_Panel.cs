@@ -25,6 +25,15 @@ public struct Character_Inspector_Menu_Ui_Panel : iMenu_Ui_Panel
 
     }
     
+    public void onClick_OpenTab()
+    {
+
+    }
+    public void onClick_Next_Button()
+    {
+
+    }
+
     //Back_Button
     public void onClick_Back_Button()
     {

@@ -1,4 +1,3 @@
-using UnityEditor;
 using System;
 using UnityEngine;
 using MelvoLor.Utility;

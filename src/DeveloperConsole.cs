@@ -4,7 +4,6 @@ using UnityEngine;
 using TMPro;
 using System;
 using IxvaVo;
-using UnityEngine.UI.Extensions;
 using UnityEngine.UI;
 
 

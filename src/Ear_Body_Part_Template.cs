@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEditor;
 
     [System.Serializable]
     public class Ears_Body_Part_Template_Class

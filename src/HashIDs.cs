@@ -4,8 +4,6 @@
  * this object.
  */
 using MelvoLor.Utility;
-using MalbersAnimations;
-using MalbersAnimations.Utilities;
 using UnityEngine;
 
 

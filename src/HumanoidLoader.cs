@@ -2,10 +2,6 @@
  * Component with no fields and empty Start and Update, so attaching it has no effect.
  */
 using System.Diagnostics;
-using MelvoLor.Loader;
-using MalbersAnimations;
-using MalbersAnimations.Events;
-using MalbersAnimations.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;

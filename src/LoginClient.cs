@@ -39,6 +39,7 @@ public class LoginClient : MonoBehaviour
     public RegisteredUserAccountRequestTemplate registeredUserAccountRequestTemplate; 
     public LoginRequestTemplate loginRequestTemplate;
     public AccountRecoveryTemplate passwordResetTemplate;
+    PasswordResetVerificationTokenTemplate passwordResetTokenTemplate;
     Account_Registration_Verification_Token account_Registration_Verification_Token;
     #endregion
     #region [Unity GameObject Attribues]
@@ -192,7 +193,13 @@ public class LoginClient : MonoBehaviour
               if (e.data_type != null && e.data_type == "Password_Reset_Request_Success")
               {
                     print("password reset msg send");
+                    PasswordReset_Form_GameObject.SetActive(false);
+                    PasswordReset_VerificationToken_Form_GameObject.SetActive(true);
               }
+           }
+           if(event_name == "Password_Reset")
+           {
+                PasswordResetCallback(e.data_type, e.callbackMsg);
            }
             if(event_name == "Account_Verification") 
             {
@@ -502,7 +509,7 @@ public class LoginClient : MonoBehaviour
          //If nothing is in the Menu then activity the Menu. Or IF the wrong menu is active close it, and restore these things
          if (!Account_Registration_Verification_Token_InputField.gameObject.activeInHierarchy)
          {
-            EmailVerificationToken_Form_GameObject.SetActive(true);
+            PasswordReset_Form_GameObject.SetActive(true);
          }
 
          PasswordResetButton_.GetComponent<Button>().interactable = false; //Set for no duplicates
@@ -522,13 +529,40 @@ public class LoginClient : MonoBehaviour
          Dratelin_Net._Script.Emit(passwordResetTemplate);
          
     }
-    void PasswordResetCallback()
+    void PasswordResetCallback(string data_type, string Callback_Info)
     {
- 
+        if (data_type == "Password_Reset_Success")
+        {
+                  loginErrorAlert.color = Color.green;
+                  loginErrorAlert.text = Callback_Info;
+                  inPasswordResetFormMenu = false;
+                  PasswordReset_VerificationToken_Form_GameObject.SetActive(false);
+                  Register_Form_GameObject.SetActive(true);
+                  Enable_Register_Menu_Interactability();
+        }
+        if (data_type == "Password_Reset_Error")
+        {
+                  loginErrorAlert.color = Color.red;
+                  loginErrorAlert.text = Callback_Info;
+                  PasswordReset_VerificationToken_inputField.interactable = true;
+                  PasswordRest_UserPassword_inputField.interactable = true;
+                  PasswordRest_WithToken_SubmissionButton_GameObject.GetComponent<Button>().interactable = true;
+        }
     }
     public void OnClick_SubmitPasswordResetVerificationToken()
     {
-   
+         if (!isOnlineAndConnected){return;}
+
+         PasswordReset_VerificationToken_inputField.interactable = false;
+         PasswordRest_UserPassword_inputField.interactable = false;
+         PasswordRest_WithToken_SubmissionButton_GameObject.GetComponent<Button>().interactable = false;
+         passwordResetTokenTemplate = new PasswordResetVerificationTokenTemplate();
+         passwordResetTokenTemplate.userEmail = loginUserEmail_InputField.text;
+         passwordResetTokenTemplate.token = PasswordReset_VerificationToken_inputField.text;
+         passwordResetTokenTemplate.userPassword = PasswordRest_UserPassword_inputField.text;
+         Dratelin_Net._Script.Emit(passwordResetTokenTemplate);
+         loginErrorAlert.color = Color.white;
+         loginErrorAlert.text = "verifying token";
     }
     public void CheckForUpdates()
     {
@@ -655,6 +689,13 @@ public class LoginClient : MonoBehaviour
   {
       public string userEmail;
       public string event_name = "Password_Reset_Request";
+  }
+ public class PasswordResetVerificationTokenTemplate
+  {
+      public string userEmail;
+      public string token;
+      public string userPassword;
+      public string event_name = "Password_Reset_Verification_Token";
   }
 [Serializable]
 public class LoginRequestTemplate

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEditor;
 
 public class Mouth_Body_Part_Template_Class : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEditor;
 
     [System.Serializable]
     public class Noses_Body_Part_Template_Class

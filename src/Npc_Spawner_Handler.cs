@@ -1,7 +1,4 @@
 using IxvaVo;
-using MelvoLor.PathFinding;
-using MelvoLor.Process;
-using Unity.VisualScripting;
 using UnityEngine;
 
 public class Npc_Spawner_Handler : MonoBehaviour

@@ -1,5 +1,4 @@
 using IxvaVo;
-using MelvoLor.Client;
 using UnityEngine;
 
 public class Section_Trigger : MonoBehaviour

@@ -1,4 +1,3 @@
-using MelvoLor.Process;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,9 +1,6 @@
 /*
  * Empty component that marks the object holding the character model-viewer camera.
  */
-using MelvoLor.Camera;
-using MelvoLor.Managers;
-using MelvoLor.Structs;
 using IxvaVo;
 using UnityEngine;
 

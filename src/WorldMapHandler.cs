@@ -1,4 +1,1 @@
-using MelvoLor.Process;
-using Michsky.MUIP;
-using Unity.VisualScripting;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using IxvaVo;
-using Michsky.MUIP;
 
 [System.Serializable]
 public class ZoneSectionTriggerEvent

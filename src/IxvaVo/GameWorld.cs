@@ -121,6 +121,10 @@ namespace IxvaVo
                                     }
                                     
                                 }
+                                if (entity.IdentityData.Character.Identity.CLASS == GameClassName.Fighter)
+                                {
+                                    entity.thisGlobalUser._Fighter_Class._Update();
+                                }
 
                                 if (isOffline == false)
                                 {

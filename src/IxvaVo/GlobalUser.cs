@@ -1,6 +1,5 @@
 using IxvaVo.GameContent;
 using MelvoLor;
-using MelvoLor.Filters;
 using MelvoLor.Utility;
 using System.Collections.Generic;
 using UnityEngine;
@@ -174,6 +173,7 @@ namespace IxvaVo
                 if (isDeviceUser == true)
                 {
                     device_User_KeyBoard_Mouse_Input.Update_Device_User_Input();
+                    _Aim._Update();
                 }
             }
         }

@@ -39,7 +39,7 @@ namespace IxvaVo
 
         private void OnTriggerEnter(Collider other)
         {
-           
+            inRange = true;
         }
 
         /// <summary>
@@ -50,6 +50,7 @@ namespace IxvaVo
         {
             m_Animator.SetBool("Open", false);
             opened = false;
+            inRange = false;
         }
 
         void Update()
@@ -73,7 +74,7 @@ namespace IxvaVo
                 // Takes the first active EmberMissile found on this object or its children and
                 // deactivates it, then notifies subscribers.
                 GetComponentInChildren<EmberMissile>().gameObject.SetActive(false);
-                OnItemCollected();
+                OnItemCollected?.Invoke();
             }
            
 

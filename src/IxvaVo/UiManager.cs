@@ -72,6 +72,12 @@ namespace IxvaVo
                 isInBuildMode = true;
             }
             
+            _Mouse_Cursor.Set_Default_Values();
+            _Inventory_Ui_Panel.onUiManagerStart(this);
+            _Character_Inspector_Menu_Ui_Panel.onUiManagerStart(this);
+            _Feat_Menu_Panel.onUiManagerStart(this);
+            Initialize_Default_Game_Settings_Panels();
+
             if (Application.isFocused)
             {
                 _Mouse_Cursor.Hide_Mouse_Curser();

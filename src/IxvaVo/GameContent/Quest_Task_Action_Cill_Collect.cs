@@ -4,7 +4,6 @@ using MelvoLor;
 using UnityEngine;
 
 using IxvaVo;
-using StarterAssets;
 
 namespace IxvaVo.GameContent {
         [Serializable]

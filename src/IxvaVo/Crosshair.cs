@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace IxvaVo
+{
+    public class Crosshair : MonoBehaviour { }
+}

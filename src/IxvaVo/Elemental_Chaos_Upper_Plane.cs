@@ -1,0 +1,3 @@
+namespace IxvaVo {
+    public struct Elemental_Chaos_Upper_Plane { }
+}

@@ -1,0 +1,3 @@
+namespace IxvaVo {
+    public struct Ethereal_Lower_Plane { }
+}

@@ -1,0 +1,6 @@
+using System;
+
+namespace IxvaVo {
+    [Serializable]
+    public struct HumanoidModel_Leg { }
+}

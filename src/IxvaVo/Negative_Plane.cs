@@ -1,0 +1,3 @@
+namespace IxvaVo {
+    public struct Negative_Plane { }
+}
