@@ -1,0 +1,212 @@
+// Stand-in for the game engine (UnityEngine): JsonUtility with the engine's field rules, and PlayerPrefs kept in a JSON file.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class JsonUtility
+    {
+        static readonly Dictionary<Type, FieldInfo[]> cache = new Dictionary<Type, FieldInfo[]>();
+        const int MaxDepth = 10;
+
+        // Serialized fields: public or [SerializeField], not static, readonly or [NonSerialized], of a serializable type;
+        // base class fields first; the engine's own Object classes contribute none.
+        static FieldInfo[] Fields(Type t)
+        {
+            lock (cache)
+            {
+                if (cache.TryGetValue(t, out FieldInfo[] fs)) return fs;
+                var list = new List<FieldInfo>();
+                for (Type b = t; b != null && b != typeof(object) && b != typeof(ValueType); b = b.BaseType)
+                {
+                    if (typeof(Object).IsAssignableFrom(b) && b.Assembly == typeof(Object).Assembly) break;
+                    int at = 0;
+                    foreach (FieldInfo f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsNotSerialized && !f.IsInitOnly && Serializable(f.FieldType))
+                            list.Insert(at++, f);
+                }
+                return cache[t] = list.ToArray();
+            }
+        }
+
+        static Type Element(Type t) =>
+            t.IsArray && t.GetArrayRank() == 1 ? t.GetElementType() :
+            t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+
+        static bool Serializable(Type t)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return true;
+            Type e = Element(t);
+            if (e != null) return Element(e) == null && Serializable(e);
+            if (typeof(Object).IsAssignableFrom(t) || t.IsAbstract || t.IsInterface || t.IsPointer || t.ContainsGenericParameters) return false;
+            if (t.IsValueType && t.Assembly == typeof(Object).Assembly) return true;
+            return t.IsDefined(typeof(SerializableAttribute), false) && !(t.Namespace ?? "").StartsWith("System");
+        }
+
+        static object New(Type t) =>
+            t.IsValueType ? Activator.CreateInstance(t) :
+            t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+
+        public static string ToJson(object obj) => ToJson(obj, false);
+        public static string ToJson(object obj, bool prettyPrint)
+        {
+            if (obj == null) return "";
+            var ms = new MemoryStream();
+            using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = prettyPrint, IndentSize = 4, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
+                Write(w, obj, obj.GetType(), 0);
+            return Encoding.UTF8.GetString(ms.ToArray());
+        }
+
+        static void Write(Utf8JsonWriter w, object v, Type t, int depth)
+        {
+            Type e;
+            if (t == typeof(string)) w.WriteStringValue((string)v ?? "");
+            else if (t == typeof(bool)) w.WriteBooleanValue((bool)v);
+            else if (t == typeof(float)) w.WriteNumberValue((float)v);
+            else if (t == typeof(double)) w.WriteNumberValue((double)v);
+            else if (t == typeof(ulong)) w.WriteNumberValue((ulong)v);
+            else if (t.IsPrimitive || t.IsEnum) w.WriteNumberValue(Convert.ToInt64(v));
+            else if ((e = Element(t)) != null)
+            {
+                w.WriteStartArray();
+                if (v != null && depth < MaxDepth) foreach (object x in (IEnumerable)v) Write(w, x, e, depth + 1);
+                w.WriteEndArray();
+            }
+            else
+            {
+                w.WriteStartObject();
+                if (depth < MaxDepth)
+                {
+                    v ??= New(t);
+                    foreach (FieldInfo f in Fields(t)) { w.WritePropertyName(f.Name); Write(w, f.GetValue(v), f.FieldType, depth + 1); }
+                }
+                w.WriteEndObject();
+            }
+        }
+
+        static JsonDocument Parse(string json)
+        {
+            if (string.IsNullOrWhiteSpace(json)) throw new ArgumentException("JSON parse error: The document is empty.");
+            try { return JsonDocument.Parse(json); }
+            catch (JsonException ex) { throw new ArgumentException("JSON parse error: " + ex.Message); }
+        }
+
+        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
+        public static object FromJson(string json, Type type)
+        {
+            if (typeof(Object).IsAssignableFrom(type)) throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
+            using (JsonDocument d = Parse(json)) return Read(d.RootElement, type, New(type));
+        }
+        public static void FromJsonOverwrite(string json, object objectToOverwrite)
+        {
+            if (objectToOverwrite == null) throw new ArgumentNullException(nameof(objectToOverwrite));
+            using (JsonDocument d = Parse(json)) Read(d.RootElement, objectToOverwrite.GetType(), objectToOverwrite);
+        }
+
+        // The value for a field of type t read from e; a value of the wrong kind leaves the old one.
+        static object Read(JsonElement e, Type t, object old)
+        {
+            JsonValueKind k = e.ValueKind;
+            Type el;
+            if (t == typeof(string)) return k == JsonValueKind.String ? e.GetString() : old;
+            if (t == typeof(bool)) return k == JsonValueKind.True || k == JsonValueKind.False ? e.GetBoolean() : old;
+            if (t.IsPrimitive || t.IsEnum)
+            {
+                if (k != JsonValueKind.Number) return old;
+                if (t == typeof(float) || t == typeof(double)) return Convert.ChangeType(e.GetDouble(), t);
+                object n = e.TryGetInt64(out long l) ? l : e.TryGetUInt64(out ulong u) ? u : (object)(long)e.GetDouble();
+                return t.IsEnum ? Enum.ToObject(t, n) : Convert.ChangeType(n, t);
+            }
+            if ((el = Element(t)) != null)
+            {
+                if (k != JsonValueKind.Array) return old;
+                var items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(el));
+                foreach (JsonElement x in e.EnumerateArray()) items.Add(Read(x, el, el.IsValueType ? New(el) : el == typeof(string) ? "" : null));
+                if (!t.IsArray) return items;
+                Array a = Array.CreateInstance(el, items.Count);
+                items.CopyTo(a, 0);
+                return a;
+            }
+            if (k != JsonValueKind.Object) return old;
+            object target = old ?? New(t);
+            foreach (FieldInfo f in Fields(t))
+                if (e.TryGetProperty(f.Name, out JsonElement p)) f.SetValue(target, Read(p, f.FieldType, f.GetValue(target)));
+            return target;
+        }
+    }
+
+    public static class PlayerPrefs
+    {
+        static string path;
+        static Dictionary<string, object> prefs;
+
+        // The file: PLAYERPREFS_PATH if set, else playerprefs.json in the current directory. Setting it reloads.
+        public static string Path
+        {
+            get => path ??= Environment.GetEnvironmentVariable("PLAYERPREFS_PATH") is string p && p != "" ? p : System.IO.Path.Combine(Directory.GetCurrentDirectory(), "playerprefs.json");
+            set { path = value; prefs = null; }
+        }
+
+        static Dictionary<string, object> Prefs
+        {
+            get
+            {
+                if (prefs != null) return prefs;
+                prefs = new Dictionary<string, object>();
+                if (!File.Exists(Path)) return prefs;
+                try
+                {
+                    using JsonDocument d = JsonDocument.Parse(File.ReadAllText(Path));
+                    foreach (JsonProperty kind in d.RootElement.EnumerateObject())
+                        foreach (JsonProperty p in kind.Value.EnumerateObject())
+                            prefs[p.Name] = kind.Name == "int" ? p.Value.GetInt32() : kind.Name == "float" ? p.Value.GetSingle() : (object)p.Value.GetString();
+                }
+                catch (Exception e) { Debug.LogWarning("PlayerPrefs: cannot read " + Path + ": " + e.Message); }
+                return prefs;
+            }
+        }
+
+        internal static void ResetState() { prefs = null; }
+
+        public static void Save()
+        {
+            var ms = new MemoryStream();
+            using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = true }))
+            {
+                w.WriteStartObject();
+                foreach (string kind in new[] { "string", "int", "float" })
+                {
+                    w.WriteStartObject(kind);
+                    foreach (var p in Prefs)
+                        if (p.Value is string s && kind == "string") w.WriteString(p.Key, s);
+                        else if (p.Value is int i && kind == "int") w.WriteNumber(p.Key, i);
+                        else if (p.Value is float f && kind == "float") w.WriteNumber(p.Key, f);
+                    w.WriteEndObject();
+                }
+                w.WriteEndObject();
+            }
+            string dir = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(Path));
+            Directory.CreateDirectory(dir);
+            File.WriteAllBytes(Path, ms.ToArray());
+        }
+
+        static void Set(string key, object value) { Prefs[key] = value; Save(); }
+        static T Get<T>(string key, T fallback) => Prefs.TryGetValue(key, out object v) && v is T t ? t : fallback;
+        public static void SetString(string key, string value) => Set(key, value ?? "");
+        public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
+        public static void SetInt(string key, int value) => Set(key, value);
+        public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
+        public static void SetFloat(string key, float value) => Set(key, value);
+        public static float GetFloat(string key, float defaultValue = 0) => Get(key, defaultValue);
+        public static bool HasKey(string key) => Prefs.ContainsKey(key);
+        public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
+        public static void DeleteAll() { Prefs.Clear(); Save(); }
+    }
+}
