@@ -46,6 +46,6 @@ namespace UnityEngine
         }
         public static void Quit() { Runtime.EnsureContext(); Runtime.Quit(); }
         public static IEnumerable<GameObject> Objects => Runtime.objects.ToArray();
-        public static GameObject Find(string name) => Runtime.objects.Find(g => g.name == name);
+        public static GameObject Find(string name) => Runtime.objects.Find(g => g.name == name && g.activeInHierarchy) ?? Runtime.objects.Find(g => g.name == name);
     }
 }

@@ -13,6 +13,8 @@ namespace UnityEngine.EventSystems
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
     public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
+    public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
 
     public class BaseEventData
     {
@@ -43,11 +45,23 @@ namespace UnityEngine.EventSystems
         void OnDisable() { if (current == this) current = null; }
 
         public bool IsPointerOverGameObject() => RaycastTop(Input.mousePosition) != null;
+        public GameObject currentSelectedGameObject { get; private set; }
+
+        // A press selects the pressed selectable (or nothing), deselecting the one before, as the engine does.
+        public void SetSelectedGameObject(GameObject go)
+        {
+            if (go == currentSelectedGameObject) return;
+            var data = new BaseEventData(this);
+            Send<IDeselectHandler>(currentSelectedGameObject, h => h.OnDeselect(data));
+            currentSelectedGameObject = go;
+            Send<ISelectHandler>(go, h => h.OnSelect(data));
+        }
 
         // Host/tests: a click on this object without the mouse (pointer down, then click, bubbling up to the handler).
         public static bool Click(GameObject target)
         {
             var data = new PointerEventData(current) { position = Input.mousePosition };
+            current?.SetSelectedGameObject(Handler<ISelectHandler>(target));
             Send<IPointerDownHandler>(Handler<IPointerDownHandler>(target), h => h.OnPointerDown(data));
             GameObject go = Handler<IPointerClickHandler>(target);
             Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
@@ -69,6 +83,7 @@ namespace UnityEngine.EventSystems
                 click = Handler<IPointerClickHandler>(hit);
                 data.pointerDrag = drag = Handler<IDragHandler>(hit);
                 dragging = false;
+                SetSelectedGameObject(Handler<ISelectHandler>(hit));
                 Send<IPointerDownHandler>(press, h => h.OnPointerDown(data));
             }
             else if (Input.GetMouseButton(0) && drag != null && data.delta != Vector2.zero)
@@ -148,5 +163,16 @@ namespace UnityEngine.EventSystems
                 try { call(h); } catch (Exception e) { Debug.LogException(e); }
             }
         }
+    }
+
+    // The scene's EventTrigger, as far as scenes use it: its Drag entries hand the pointer data to their listeners.
+    public enum EventTriggerType { Drag = 5 }
+
+    public class EventTrigger : MonoBehaviour, IDragHandler
+    {
+        public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+        public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
+        public List<Entry> triggers = new List<Entry>();
+        public void OnDrag(PointerEventData eventData) { foreach (Entry e in triggers) if (e.eventID == EventTriggerType.Drag) e.callback.Invoke(eventData); }
     }
 }

@@ -194,7 +194,8 @@ namespace UnityEngine
             }
             string dir = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(Path));
             Directory.CreateDirectory(dir);
-            File.WriteAllBytes(Path, ms.ToArray());
+            File.WriteAllBytes(Path + ".tmp", ms.ToArray());
+            File.Move(Path + ".tmp", Path, true);
         }
 
         static void Set(string key, object value) { Prefs[key] = value; Save(); }

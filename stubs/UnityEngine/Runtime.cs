@@ -45,7 +45,18 @@ namespace UnityEngine
             typeof(MonoBehaviour).GetField("awoken", All), typeof(MonoBehaviour).GetField("started", All)
         };
 
-        static Runtime() => EnsureContext();
+        static Runtime()
+        {
+            EnsureContext();
+            // As the engine does, an exception that ends a thread of the game is logged and the rest goes on:
+            // the dying thread is parked so that the process lives.
+            AppDomain.CurrentDomain.UnhandledException += (s, e) =>
+            {
+                if (Thread.CurrentThread == mainThread) return;
+                if (!quitting) Debug.LogException(e.ExceptionObject as Exception);
+                Thread.Sleep(Timeout.Infinite);
+            };
+        }
 
         internal static void Reset()
         {

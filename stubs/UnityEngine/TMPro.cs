@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace TMPro
@@ -15,10 +16,14 @@ namespace TMPro
 
     public class TextMeshProUGUI : TMP_Text { }
 
-    public class TMP_InputField : Selectable
+    public class TMP_InputField : Selectable, ISelectHandler, IDeselectHandler
     {
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
+        [Serializable] public class SelectionEvent : UnityEvent<string> { }
+        public SelectionEvent onSelect = new SelectionEvent(), onDeselect = new SelectionEvent();
+        public void OnSelect(BaseEventData eventData) => onSelect.Invoke(m_Text);
+        public void OnDeselect(BaseEventData eventData) => onDeselect.Invoke(m_Text);
         [SerializeField] string m_Text = "";
         [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
