@@ -238,7 +238,14 @@ public static class GameScene
 
     static T Ui<T>(string name, Transform parent, bool active = true) where T : Component => Ui(name, parent, active).AddComponent<T>();
 
-    static GameObject Panel(string name, Transform parent) { var g = Ui(name, parent, false); g.AddComponent<Image>(); return g; }
+    // A menu panel: an inactive 600 x 400 image, so its rim shows around the 100 x 100 elements drawn over its centre.
+    static GameObject Panel(string name, Transform parent)
+    {
+        var g = Ui(name, parent, false);
+        g.AddComponent<Image>();
+        ((RectTransform)g.transform).sizeDelta = new Vector2(600, 400);
+        return g;
+    }
 
     static Menu_Ui_Button MenuButton(string name, Transform parent, MenuButtonType type)
     {
