@@ -15,6 +15,7 @@ public class GameWorld_Dictionaries : ScriptableObject
     public Dictionary<string, GameUpdate> gameUpdates = new Dictionary<string, GameUpdate>();
     
     public Dictionary<string, Entity> GameWorld_UsersEntities_Dictionary = new Dictionary<string, Entity>();
+    [System.NonSerialized]
     public List<string> GameWorld_UsersEntities_Dictionary_IDs_List_For_RunTime_Iteration = new List<string>();
     public Dictionary<string, Entity> GameWorld_NPCEntities_Dictionary = new Dictionary<string, Entity>();
     public Dictionary<string, Entity> GameWorld_AIEntities_Dictionary = new Dictionary<string, Entity>();

@@ -65,8 +65,9 @@ namespace GameServer
                 try { udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, Port)); break; }
                 catch (SocketException) when (port == 0 && i < 50) { tcp.Stop(); }
             }
-            _ = AcceptLoop();
-            _ = UdpLoop();
+            // On the thread pool: the loops must not resume on the caller's context (an in-process engine's main-thread context dies with a reset).
+            _ = Task.Run(AcceptLoop);
+            _ = Task.Run(UdpLoop);
         }
 
         public void Stop()
@@ -297,7 +298,9 @@ namespace GameServer
                 var c = clients.LastOrDefault(c => c.Acc != null && c.Acc.Id == id);
                 if (c == null)
                 {
-                    SendUdp(ep, Msg("UDP_Authentication_Error", Conn, ("Error", "Unknown user id: log in first")));
+                    // The client listens for it on TCP: tell the connections from that address not yet UDP-authenticated.
+                    foreach (var o in clients.Where(o => o.Udp == null && ((IPEndPoint)o.Tcp.Client.RemoteEndPoint).Address.Equals(ep.Address)))
+                        Send(o, Msg("UDP_Authentication_Error", Conn, ("Error", "Unknown user id: log in first")));
                     return $"{ev} -> UDP_Authentication_Error";
                 }
                 c.Udp = ep;
