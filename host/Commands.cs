@@ -55,6 +55,7 @@ public static class Commands
             case "hold": Input.SetKey(Key(Arg(1)), true); break;
             case "release": Input.SetKey(Key(Arg(1)), false); break;
             case "mouse": Input.SetMouseDelta(F(Arg(1)), F(Arg(2))); break;
+            case "scroll": Input.SetScroll(new Vector2(0, F(Arg(1)))); break;
             case "mousepos": Input.SetMousePosition(new Vector3(F(Arg(1)), F(Arg(2)), 0)); break;
             case "button": Input.SetMouseButton(int.Parse(Arg(1), Inv), Arg(2) == "down"); break;
             case "wait": return t.Count > 1 ? F(t[1]) : 0;
@@ -85,7 +86,7 @@ public static class Commands
             }
             case "call": Call(Obj(Arg(1)), Arg(2), t.Skip(3).ToArray()); break;
             case "quit": Application.Quit(); break;
-            default: throw new Exception("unknown command " + t[0] + " (type click key hold release mouse mousepos button wait show get set add call quit)");
+            default: throw new Exception("unknown command " + t[0] + " (type click key hold release mouse mousepos scroll button wait show get set add call quit)");
         }
         return 0;
     }
