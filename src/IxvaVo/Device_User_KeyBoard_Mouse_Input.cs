@@ -98,6 +98,8 @@ namespace IxvaVo
 			this._InputController.MouseInput = new Vector2(this.mouse_horizontal_input_mag, this.mouse_vertical_input_mag);
 
 			this.LeftShift_Press = Input.GetKey(KeyCode.LeftShift);
+			// Heavy movement reads the raw input vector.
+			this.Raw_Keyboard_HorizontalVertical_Input = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
 
 			inputCache.ZNo = thisGlobalUser._Entity.IdentityData.Character.GameWorld_Location.BODY_LOCATION.Zone_Number;
 			inputCache.SNo = thisGlobalUser._Entity.IdentityData.Character.GameWorld_Location.BODY_LOCATION.Zone_Section_Number;
