@@ -28,7 +28,7 @@ namespace UnityEngine
                     if (typeof(Object).IsAssignableFrom(b) && b.Assembly == typeof(Object).Assembly) break;
                     int at = 0;
                     foreach (FieldInfo f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsNotSerialized && !f.IsInitOnly && Serializable(f.FieldType))
+                        if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && Serializable(f.FieldType))
                             list.Insert(at++, f);
                 }
                 return cache[t] = list.ToArray();
