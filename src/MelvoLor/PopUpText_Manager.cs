@@ -34,7 +34,6 @@ namespace MelvoLor{
 				if(!gObj.activeInHierarchy){
 					gObj.GetComponent<Text>().text = "-" + amount.ToString();
 					gObj.GetComponent<Text>().color = colorValue;
-					// Mend: the text was filled but never shown, so each call refilled the first one and ResetQue, which recycles shown ones, never did.
 					gObj.SetActive(true);
 					PopUpText_OutOfQue_Count++;
 					gObj.transform.SetParent(this.transform);
