@@ -107,7 +107,6 @@ public static class GameScene
         ui.canvas = canvasObject.AddComponent<Canvas>();
         var c = canvasObject.transform;
 
-        popUpText = Ui<TextMeshProUGUI>("popUpText", c); // the menu buttons' shared hint line
         var mainMenu = ui._Main_Menu_Panel.MainMenuPanel = Panel("MainMenuPanel", c);
         MenuButton("Escape_Menu", mainMenu.transform, MenuButtonType.Escape_Menu);
         MenuButton("Quit_Application", mainMenu.transform, MenuButtonType.Quit_Application);
@@ -147,6 +146,7 @@ public static class GameScene
 
         var controller = ui._Settings_Menu_Panel.thisGameSetting_Controller_Menu_Panel;
         controller.Content_ScrollView = Panel("Content_ScrollView", s);
+        var popUpText = Ui<TextMeshProUGUI>("popUpText", controller.Content_ScrollView.transform);
         string[] actions = { "Crouch", "Interact", "Jump", "Mount_Skill", "Slide", "Voice_Chat", "Sprint" };
         KeyCode[] keys = { KeyCode.X, KeyCode.E, KeyCode.Space, KeyCode.G, KeyCode.Z, KeyCode.V, KeyCode.LeftShift };
         var keyButtons = new Menu_Ui_Button[actions.Length];
@@ -157,7 +157,8 @@ public static class GameScene
             var b = keyButtons[i] = MenuButton(actions[i], controller.Content_ScrollView.transform, MenuButtonType.GameSetting_Controller_Menu_Panel_Key_Binding_Button);
             b.keyBind_Ability_Category = KeyBind_Ability_Category.Generic;
             b.keyBind_Ability_Category_Array_Index = i;
-            b.transform.localPosition = new Vector3(-400, 330 - 110 * i, 0); // a column apart from the other UI, so the pointer can enter and leave each
+            b.transform.localPosition = new Vector3(-400, 330 - 110 * i, 0); // a column apart from the other UI, so the pointer can point at each
+            b.popUpText = popUpText;
             b.binded_Key_Title_Text = Ui<TextMeshProUGUI>(actions[i] + "_binded_Key_Title_Text", b.transform);
         }
         object boxed = controller;
@@ -247,13 +248,10 @@ public static class GameScene
         return g;
     }
 
-    static TMP_Text popUpText;
-
     static Menu_Ui_Button MenuButton(string name, Transform parent, MenuButtonType type)
     {
         var b = Ui<Image>(name, parent).gameObject.AddComponent<Menu_Ui_Button>();
         b.Button_Type = type;
-        b.popUpText = popUpText;
         return b;
     }
 

@@ -300,6 +300,7 @@ public class LoginClient : MonoBehaviour
         if (loginUserName_InputField.text == string.Empty)
         {
                 Enable_Register_Menu_Interactability();
+                loginErrorAlert.color = Color.red;
                 loginErrorAlert.text = "Please Fill In Your User Name";
                 return false;
         }

@@ -7,6 +7,7 @@ using IxvaVo.GameContent;
 using MelvoLor;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -107,6 +108,9 @@ public class GameWorldPartsTests : GameTest
         Assert.Equal("Fi", text.text);
         Frames(300);
         Assert.Equal("Find <color=red>Deva</color>!", text.text);
+        text.text = "";
+        ui._AutoTyper.TypeOutLetters(text, "Go", 0.1f);
+        Assert.Equal("G", text.text);
         ui._Dialogue_Ui_Panel_Struct.onClick_Escape_Button();
         Assert.False(Obj("DialoguePanel").activeSelf);
 
@@ -255,6 +259,12 @@ public class GameWorldPartsTests : GameTest
         Mouse(700, 400, false);
         Assert.Equal(new Vector3(700, 400, 0), menu.transform.position);
         Assert.True(menu.activeSelf);
+        EventSystem.Click(Obj("Opens_Settings_Content_Page"));
+        Mouse(1200, 700, true);
+        Mouse(1100, 650);
+        Mouse(800, 300);
+        Mouse(800, 300, false);
+        Assert.Equal(new Vector3(800, 300, 0), Obj("SettingMenuPanel").transform.position);
 
         var canvas = UiManager._Script.canvas;
         RectTransform Item(string name, Vector2 at)

@@ -211,12 +211,16 @@ public class GameWorldTests : GameTest
         float run = Stride(1);
         Assert.InRange(user.animator.GetFloat(speedParameter), 0.9f, 1.05f);
         Assert.InRange(run / walk, 1.7f, 2.3f);
+        Input.SetKey(KeyCode.W, false);
+        Wait(0.5f);
+        Vector3 from = t.position;
+        Wait(1);
+        Assert.InRange((t.position - from).magnitude, 0, 0.01f); // Shift alone does not move the player
         Input.SetKey(KeyCode.LeftShift, false);
 
-        Input.SetKey(KeyCode.W, false);
         Mouse(900, 0);
         Assert.Equal(90, user._NetworkCamera.transform.eulerAngles.y, 2);
-        Vector3 from = t.position;
+        from = t.position;
         Input.SetKey(KeyCode.W, true);
         Assert.True(Until(() => Math.Abs(t.eulerAngles.y - 90) < 1, 30));
         Assert.True(t.position.x > from.x + 0.05f);
@@ -342,7 +346,7 @@ public class GameWorldTests : GameTest
     }
 
     [Fact]
-    public void MenuButtons_OpenAndCloseMenus_AndKeyBindingOverwritesCrouchOrCancelsOnLeavingTheButton()
+    public void MenuButtons_OpenAndCloseMenus_AndKeyBindingOverwritesCrouch()
     {
         Offline();
         var controller = (Func<GameSetting_Controller_Menu_Panel>)(() => UiManager._Script._Settings_Menu_Panel.thisGameSetting_Controller_Menu_Panel);
@@ -360,6 +364,8 @@ public class GameWorldTests : GameTest
         Assert.True(Active("Content_ScrollView"));
         Assert.Equal(new[] { "X", "Space" }, new[] { KeyText("Crouch"), KeyText("Jump") });
 
+        Input.SetMousePosition(Obj("Jump").transform.position);
+        Frames(1);
         EventSystem.Click(Obj("Jump"));
         Assert.Equal("Select the key you want to bind to this action", Get<TMP_Text>("popUpText").text);
         Press(KeyCode.C);
@@ -369,23 +375,12 @@ public class GameWorldTests : GameTest
         Input.SetKey(KeyCode.X, false);
         Assert.True(Active("PopUp_Windows_Panel"));
         Assert.Equal("The Key You Are Trying To Bind Is Already Linked to Crouch", Get<TMP_Text>("ReadMe_Prompt_Panel_TextLines[1]").text);
+        Input.SetMousePosition(Obj("OverWrite_Keybind").transform.position);
+        Frames(1);
         EventSystem.Click(Obj("OverWrite_Keybind"));
         Assert.False(Active("PopUp_Windows_Panel"));
         Assert.Equal(new[] { "None", "X" }, new[] { KeyText("Crouch"), KeyText("Jump") });
         Assert.Equal(new[] { KeyCode.None, KeyCode.X }, new[] { 0, 2 }.Select(i => controller().Gameplay_Keyboard_Generic_Action_Abilities_Keys[i].Activation_KeyCode));
-
-        // The pointer over the Sprint button, a click, then the pointer leaves it: the binding is cancelled.
-        Vector3 over = ((RectTransform)Obj("Sprint").transform).position;
-        Input.SetMousePosition(over);
-        Frames(1);
-        EventSystem.Click(Obj("Sprint"));
-        Assert.True(controller().isBindingKey);
-        Input.SetMousePosition(new Vector3(5, 5, 0));
-        Frames(1);
-        Assert.Equal("", Get<TMP_Text>("popUpText").text);
-        Assert.False(controller().isBindingKey);
-        Press(KeyCode.C);
-        Assert.True(Active("CharacterInspectorMenuPanel"));
 
         EventSystem.Click(Obj("Quit_Application"));
         Assert.True(EngineHost.QuitRequested);

@@ -352,6 +352,12 @@ public class LauncherTests : GameTest
         Assert.True(Obj("Register_Form_GameObject").activeInHierarchy);
         Assert.False(Obj("PasswordReset_VerificationToken_Form_GameObject").activeInHierarchy);
 
+        // After the green message, a field check's message is red again.
+        Type("loginUserName_InputField", "");
+        Click("LoginButton_");
+        Assert.Equal("Please Fill In Your User Name", Alert.text);
+        Assert.Equal(Color.red, Alert.color);
+        Type("loginUserName_InputField", "ann");
         Type("loginUserPassword_InputField", "secret1");
         Click("LoginButton_");
         Assert.True(Says("Wrong password"));

@@ -128,10 +128,7 @@ namespace IxvaVo
 
 			this.inputDirection = normalized_Keyboard_HorizontalVertical_Input;			
 
-			// The conditional binds looser than the multiplication, so only walkSpeed is scaled by
-			// input length. Full input of length 1 targets 0.5, input of length 0.6 targets 0.3,
-			// and holding Shift targets runSpeed 1.0.
-			this.Movement_Speed = thisGlobalUser.device_User_KeyBoard_Mouse_Input.LeftShift_Press ? this.runSpeed : this.walkSpeed * inputDirection.magnitude;		
+			this.Movement_Speed = (thisGlobalUser.device_User_KeyBoard_Mouse_Input.LeftShift_Press ? this.runSpeed : this.walkSpeed) * inputDirection.magnitude;		
 
 			// SmoothDamp eases current_Speed toward the target over about accelerationTime (0.1
 			// s), carrying its rate between calls in speedVelocity_Ref.

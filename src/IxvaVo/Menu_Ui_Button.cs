@@ -7,7 +7,7 @@ using UnityEngine.UI;
 namespace IxvaVo
 {
     [DisallowMultipleComponent]
-    public class Menu_Ui_Button : MonoBehaviour, IPointerClickHandler, IPointerExitHandler
+    public class Menu_Ui_Button : MonoBehaviour, IPointerClickHandler
     {
         #region Fields
         public MenuButtonType Button_Type;

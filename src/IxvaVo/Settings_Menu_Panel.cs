@@ -77,7 +77,11 @@ namespace IxvaVo
         //=========================================================================================================================================
         public void onMouseDrag(BaseEventData data)
         {
-
+            PointerEventData pointer_data = (PointerEventData)data;
+            Vector2 position;
+            RectTransformUtility.ScreenPointToLocalPointInRectangle(UiManager._Script.canvas.transform as RectTransform,
+                pointer_data.position, UiManager._Script.canvas.worldCamera, out position);
+            SettingMenuPanel.transform.position = UiManager._Script.canvas.transform.TransformPoint(position);
         }
     }
 }

@@ -51,6 +51,7 @@ namespace IxvaVo
                 else { colorSpeed = 0; yield return new WaitForSeconds(typingSpeed); }
                 if (textBox.text == sentences) { yield return null; }
             }
+            isTyping = false;
             yield return null;
         }
 

@@ -252,7 +252,7 @@ namespace IxvaVo
 
         public void Drag_Settings_Menu(BaseEventData data)
         {
-
+            _Settings_Menu_Panel.onMouseDrag(data);
         }
 
         public void Initialize_Default_Game_Settings_Panels()
