@@ -80,8 +80,7 @@ public static class Commands
                 var ty = FindType(Arg(1));
                 string n = t.Count > 2 ? t[2] : ty.Name;
                 var go = EngineHost.Find(n) ?? new GameObject(n);
-                go.AddComponent(ty);
-                Console.WriteLine("added " + ty.Name + " to " + n);
+                if (go.AddComponent(ty) != null) Console.WriteLine("added " + ty.Name + " to " + n);
                 break;
             }
             case "call": Call(Obj(Arg(1)), Arg(2), t.Skip(3).ToArray()); break;

@@ -1,6 +1,5 @@
 // Host: builds the game scene from the game's own classes, as its scene file would: objects named after the fields that hold them.
 using System.Collections.Generic;
-using System.Reflection;
 using IxvaVo;
 using MelvoLor;
 using TMPro;
@@ -33,11 +32,11 @@ public static class GameScene
         player.AddComponent<Fighter_Class>().FIGHTER_CLASS_DATA = Class(GameClassName.Fighter);
         player.AddComponent<Ranger_Class>().RANGER_CLASS_DATA = Class(GameClassName.Ranger);
         var model = Go("animator", player.transform);
-        user.hashIDs = model.AddComponent<HashIDs>();
+        model.AddComponent<HashIDs>();
         model.AddComponent<HumanMale>();
-        user.animator = model.AddComponent<Animator>();
+        model.AddComponent<Animator>();
         model.AddComponent<CharacterMesh>();
-        user._Aim = Go("_Aim", player.transform, new Vector3(0, 0.5f, 0)).AddComponent<Aim>();
+        Go("_Aim", player.transform, new Vector3(0, 0.5f, 0)).AddComponent<Aim>();
         Go("cameraLookTarget", player.transform, new Vector3(0, 0.6f, 0));
         var viewer = Go("Character_Inspector_Model_Viewer_Camera", player.transform, new Vector3(0, 0.4f, 1.5f));
         viewer.transform.localRotation = Quaternion.Euler(0, 180, 0);
@@ -76,7 +75,7 @@ public static class GameScene
 
         var preview = Go("previewArea").AddComponent<PreviewArea>();
         preview.DefaultCamera = Go("DefaultCamera", preview.transform, new Vector3(0, 2, -5)).AddComponent<Camera>();
-        Set(gameWorld, "previewArea", preview);
+        LauncherScene.Set(gameWorld, "previewArea", preview);
 
         Go("Zone1Manager").AddComponent<Zone1Manager>();
         var section = Go("Section_Trigger", null, new Vector3(0, 0.5f, 2));
@@ -162,7 +161,7 @@ public static class GameScene
             b.binded_Key_Title_Text = Ui<TextMeshProUGUI>(actions[i] + "_binded_Key_Title_Text", b.transform);
         }
         object boxed = controller;
-        Set(boxed, "menu_Ui_Keybind_Buttons", keyButtons);
+        LauncherScene.Set(boxed, "menu_Ui_Keybind_Buttons", keyButtons);
         ui._Settings_Menu_Panel.thisGameSetting_Controller_Menu_Panel = (GameSetting_Controller_Menu_Panel)boxed;
 
         var popUp = ui.PopUp_Windows.PopUp_Windows_Panel = Panel("PopUp_Windows_Panel", c);
@@ -192,7 +191,7 @@ public static class GameScene
         container.DialoguePanel_1 = Panel("DialoguePanel_1", container.transform);
         container.DialoguePanel_1_SpaceBarText = Ui<Text>("DialoguePanel_1_SpaceBarText", container.DialoguePanel_1.transform);
         var intro = Ui<Zone1_Intro_DialogueTemplate>("Zone1_Intro_DialogueTemplate", c);
-        for (int i = 1; i <= 4; i++) Set(intro, "DialogueText_Box" + i, Ui<Text>("DialogueText_Box" + i, intro.transform));
+        for (int i = 1; i <= 4; i++) LauncherScene.Set(intro, "DialogueText_Box" + i, Ui<Text>("DialogueText_Box" + i, intro.transform));
 
         var popUps = Ui<PopUpText_Manager>("PopUpText_Manager", c);
         Ui<PopUpText_Ref_Parent>("PopUpText_Ref_Parent", popUps.transform);
@@ -275,8 +274,4 @@ public static class GameScene
         box.size = size;
         box.isTrigger = trigger;
     }
-
-    // Sets a field by name (private [SerializeField] ones too), as the scene file does.
-    static void Set(object o, string field, object value) =>
-        o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
 }

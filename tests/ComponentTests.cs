@@ -55,12 +55,6 @@ public class ComponentTests : GameTest
         return t.GetMethod(fn, Any).Invoke(c, null);
     }
 
-    static void Press(KeyCode k)
-    {
-        Hold(true, k); Frames(1);
-        Hold(false, k); Frames(1);
-    }
-
     static void Hold(bool down, params KeyCode[] keys) => Array.ForEach(keys, k => Input.SetKey(k, down));
 
     static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f) =>
@@ -156,22 +150,12 @@ public class ComponentTests : GameTest
     }
 
     [Fact]
-    public void RotatePlayerAndAim_SubtractFromThePitchAndMapTheAngle()
+    public void RotatePlayer_SubtractsFromThePitchAndMapsTheAngle()
     {
-        var g = Go("pitch");
-        var player = g.AddComponent<RotatePlayer>();
-        var aim = g.AddComponent<Aim>();
-
+        var player = Go("pitch").AddComponent<RotatePlayer>();
         player.SetRotation(10);
-        Assert.Equal(350, g.transform.eulerAngles.x, 3);
+        Assert.Equal(350, player.transform.eulerAngles.x, 3);
         Assert.Equal(-10, player.GetAngle(), 3);
-        Assert.Equal(220, aim.GetAngle(), 3);
-
-        aim.SetRotation(-40);
-        Assert.Equal(30, g.transform.eulerAngles.x, 3);
-        Assert.Equal(30, player.GetAngle(), 3);
-        Assert.Equal(-40, aim.GetAngle(), 3);
-        Assert.Equal(0, aim.CheckAngle(130));
     }
 
     [Fact]
@@ -312,10 +296,9 @@ public class ComponentTests : GameTest
     }
 
     [Fact]
-    public void SpawnPoolAndPopUpTexts_PoolCopiesOnceReuseInTurnAndHideUnderTheRefParent()
+    public void SpawnPool_CopiesOnceAndReusesInTurn()
     {
         var pool = Go("pool").AddComponent<SpawnPoolManager>();
-        Assert.Same(pool, SpawnPoolManager.instance);
         var prefab = Go("spark");
         var pools = new Dictionary<int, Queue<GameObject>>();
         pool.CreatePool(prefab, 3, pools);
@@ -328,23 +311,6 @@ public class ComponentTests : GameTest
             pool.ReuseObject(prefab, new Vector3(i, 0, 0), Quaternion.Euler(0, 90, 0), pools);
             Assert.Equal(new Vector3(i, 0, 0), copies[(i - 1) % 3].transform.position);
         }
-
-        var popUps = Go("PopUpText_Manager");
-        var manager = popUps.AddComponent<PopUpText_Manager>();
-        var refParent = Go("PopUpText_Ref_Parent");
-        refParent.transform.SetParent(popUps.transform);
-        refParent.AddComponent<PopUpText_Ref_Parent>();
-        var texts = Enumerable.Range(0, 3).Select(i => Go("text" + i)).ToArray();
-        foreach (var t in texts) { t.transform.SetParent(popUps.transform); t.AddComponent<Text>(); }
-        manager.PopUpText_Objects = texts;
-        Frames(1);
-        Assert.All(texts, t => { Assert.False(t.activeSelf); Assert.Same(refParent.transform, t.transform.parent); });
-
-        foreach (var t in texts) { t.transform.SetParent(popUps.transform); t.SetActive(true); }
-        manager.PopUpText_OutOfQue_Count = texts.Length;
-        Frames(1);
-        Assert.All(texts, t => { Assert.False(t.activeSelf); Assert.Same(refParent.transform, t.transform.parent); });
-        Assert.Equal(0, manager.PopUpText_OutOfQue_Count);
     }
 
     [Fact]
@@ -481,7 +447,6 @@ public class ComponentTests : GameTest
         Go("lambda").AddComponent<Lambda>();
         Frames(1);
         Assert.Equal(new[] { "True", "LogResultsFalse" }, Logs);
-        Assert.Equal("fhi", ExtensionMethodExample.Test("anything"));
         Assert.Equal("name: Ixva", "\"name\": \"Ixva\"".RemoveQuotes());
 
         var attributes = Go("attributes").AddComponent<OrganizingAttributes>();

@@ -44,6 +44,15 @@ public abstract class GameTest : IDisposable
         for (int i = 0; i < count; i++) EngineHost.Frame(deltaTime);
     }
 
+    // A key down for one frame, then up for one.
+    protected static void Press(KeyCode key)
+    {
+        Input.SetKey(key, true);
+        Frames(1);
+        Input.SetKey(key, false);
+        Frames(1);
+    }
+
     // Runs frames in real time until the condition holds; false when the time runs out.
     protected static bool Until(Func<bool> condition, float seconds = 10)
     {

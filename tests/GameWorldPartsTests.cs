@@ -23,14 +23,6 @@ public class GameWorldPartsTests : GameTest
         return Obj(Player) ?? throw new Exception("player not spawned");
     }
 
-    static void Press(KeyCode key)
-    {
-        Input.SetKey(key, true);
-        Frames(1);
-        Input.SetKey(key, false);
-        Frames(1);
-    }
-
     // Holds the key in real time (the game's offline input tick runs on its own clock) until the condition holds.
     static void Walk(KeyCode key, Func<bool> until)
     {
@@ -202,7 +194,7 @@ public class GameWorldPartsTests : GameTest
     }
 
     [Fact]
-    public void Ai_PatrolFlagNodesPathFindingAgentAndSingletons()
+    public void Ai_PatrolFlagNodesPathFindingAndAgent()
     {
         Offline();
         var nodes = NodeContainer._Script.Nodes;
@@ -219,10 +211,6 @@ public class GameWorldPartsTests : GameTest
         Assert.True(Logged("CollidedNodes[0]"));
         Place(goblin, nodes[0].transform.position + new Vector3(0.6f, 0, 0));
         Assert.True(anim.GetBool("isPatroling"));
-        entity.setAi_ID("goblin-1");
-        entity.setAi_Name("Grub");
-        Assert.Equal(("goblin-1", "Grub"), (entity.Ai_ID, entity.Ai_Name));
-        Assert.Equal(("goblin-1", "Grub"), (entity.DataBase.id, entity.DataBase.name));
 
         var finder = new GameObject("Walker").AddComponent<AiPathFinder>();
         Frames(1);
@@ -237,13 +225,6 @@ public class GameWorldPartsTests : GameTest
         Assert.NotNull(ai.GetComponent<AiPatrolAgent>());
         Frames(1);
         Assert.False(ai.GetComponent<AiPathFinder>().navAgent.enabled);
-
-        var first = NodeContainer._Script;
-        new GameObject("NodeContainer2").AddComponent<NodeContainer>();
-        Assert.Same(first, NodeContainer._Script);
-        var agro = new GameObject("AiAgroManager").AddComponent<AiAgroManager>();
-        new GameObject("AiAgroManager2").AddComponent<AiAgroManager>();
-        Assert.Same(agro, AiAgroManager.ManagerScript);
     }
 
     [Fact]

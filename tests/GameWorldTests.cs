@@ -53,8 +53,6 @@ public class GameWorldTests : GameTest
             return Logs.Select(l => Regex.Match(l, "mail to " + Regex.Escape(email) + ": token (\\d+)")).Where(m => m.Success).Select(m => m.Groups[1].Value).FirstOrDefault();
     }
 
-    static void Press(KeyCode key) { Input.SetKey(key, true); Frames(1); Input.SetKey(key, false); Frames(1); }
-
     static void Mouse(float dx, float dy) { Input.SetMouseDelta(dx, dy); Frames(1); }
 
     // Real-time frames: offline the game takes its input step on its own clock.

@@ -37,14 +37,6 @@ public class LauncherTests : GameTest
     static void Type(string field, string text) => Get<InputField>(field).text = text;
     static void Click(string button) => Assert.True(Get<Button>(button).Click(), button + " not clickable");
 
-    static void Press(KeyCode key)
-    {
-        Input.SetKey(key, true);
-        Frames(1);
-        Input.SetKey(key, false);
-        Frames(1);
-    }
-
     void Form(string name, string email, string password)
     {
         Type("loginUserName_InputField", name);
