@@ -50,7 +50,7 @@ public static class Commands
         switch (t[0])
         {
             case "type": TypeText(Obj(Arg(1)), Rest(2)); break;
-            case "click": Click(Obj(Arg(1))); break;
+            case "click": { var go = Obj(Arg(1)); Console.WriteLine(go.name + (EventSystem.Click(go) ? " clicked" : " is not clickable")); break; }
             case "key": { var k = Key(Arg(1)); Input.SetKey(k, true); release.Add(k); break; }
             case "hold": Input.SetKey(Key(Arg(1)), true); break;
             case "release": Input.SetKey(Key(Arg(1)), false); break;
@@ -136,24 +136,12 @@ public static class Commands
 
     static void TypeText(GameObject go, string text)
     {
-        Component c = go.GetComponent<InputField>() ?? (Component)go.GetComponent<TMP_InputField>() ?? go.GetComponent<Text>() ?? (Component)go.GetComponent<TMP_Text>();
+        Component c = go.GetComponent<TextInputField>() ?? (Component)go.GetComponent<Text>() ?? go.GetComponent<TMP_Text>();
         if (c == null) throw new Exception(go.name + " has no text or input field");
         if (c is Selectable s && (!s.isActiveAndEnabled || !s.IsInteractable())) { Console.WriteLine(go.name + " is not typeable (inactive or not interactable)"); return; }
         if (c is Selectable) EventSystem.current?.SetSelectedGameObject(go);
         SetM(c, Member(c.GetType(), "text"), text);
         Console.WriteLine(go.name + " text = " + Fmt(text));
-    }
-
-    static void Click(GameObject go)
-    {
-        EventSystem.current?.SetSelectedGameObject(go);
-        var b = go.GetComponent<Button>();
-        var tg = go.GetComponent<Toggle>();
-        bool done = b != null ? b.Click() : tg != null && tg.Click();
-        if (b == null && tg == null && go.activeInHierarchy)
-            foreach (var h in go.GetComponents<IPointerClickHandler>())
-                if (!(h is Behaviour be) || be.enabled) { h.OnPointerClick(new PointerEventData(EventSystem.current)); done = true; }
-        Console.WriteLine(go.name + (done ? " clicked" : " is not clickable"));
     }
 
     static void Show(GameObject go)

@@ -36,10 +36,7 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => values[StringToHash(name)] = value;
         public void SetBool(int id, bool value) => values[id] = value;
         public bool GetBool(string name) => Get<bool>(StringToHash(name));
-        public bool GetBool(int id) => Get<bool>(id);
         public void SetFloat(string name, float value) => values[StringToHash(name)] = value;
-        public void SetFloat(int id, float value) => values[id] = value;
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) => SetFloat(StringToHash(name), value, dampTime, deltaTime);
         // Eases toward the target: value += (target - value) * deltaTime / (dampTime + deltaTime).
         public void SetFloat(int id, float value, float dampTime, float deltaTime)
         {
@@ -48,12 +45,7 @@ namespace UnityEngine
         }
         public float GetFloat(string name) => Get<float>(StringToHash(name));
         public float GetFloat(int id) => Get<float>(id);
-        public void SetInteger(string name, int value) => values[StringToHash(name)] = value;
-        public void SetInteger(int id, int value) => values[id] = value;
-        public int GetInteger(string name) => Get<int>(StringToHash(name));
-        public int GetInteger(int id) => Get<int>(id);
         public void SetLayerWeight(int layer, float weight) => layerWeights[layer] = weight;
-        public float GetLayerWeight(int layer) => layerWeights.TryGetValue(layer, out float w) ? w : layer == 0 ? 1 : 0;
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => currentState = stateName;
 
         public Transform GetBoneTransform(HumanBodyBones bone) => FindDeep(transform, bone.ToString());

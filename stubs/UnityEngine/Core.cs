@@ -39,7 +39,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Runtime.Instantiate(original, null, false, default, default);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Runtime.Instantiate(original, parent, false, default, default);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Runtime.Instantiate(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Runtime.Instantiate(original, parent, true, position, rotation);
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (var g in Runtime.objects.ToArray())
@@ -114,7 +113,6 @@ namespace UnityEngine
             }
             return default;
         }
-        public static GameObject Find(string name) => Runtime.objects.Find(g => g.name == name && g.activeInHierarchy);
     }
 
     public class Component : Object
@@ -148,7 +146,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Runtime.StartCoroutine(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => Runtime.StartCoroutine(this, Runtime.Call(this, methodName) as IEnumerator, methodName);
         public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
-        public void StopCoroutine(IEnumerator routine) => Runtime.routines.ForEach(c => { if (c.owner == this && c.root == routine) c.done = true; });
         public void StopCoroutine(string methodName) => Runtime.routines.ForEach(c => { if (c.owner == this && c.method == methodName) c.done = true; });
         public static void print(object message) => Debug.Log(message);
     }
@@ -169,7 +166,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal double resumeAt;
@@ -218,9 +214,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public readonly Type m_Type0, m_Type1;
+        public readonly Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
     [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } }

@@ -40,10 +40,6 @@ namespace UnityEngine
             Runtime.Frame((float)dt);
         }
         public static void Frame(float deltaTime) => Runtime.Frame(deltaTime);
-        public static void Run(float seconds, float deltaTime = 1f / 60f)
-        {
-            for (int n = (int)Math.Ceiling(seconds / deltaTime - 1e-4); n > 0; n--) Runtime.Frame(deltaTime);
-        }
         public static void Quit() { Runtime.EnsureContext(); Runtime.Quit(); }
         public static IEnumerable<GameObject> Objects => Runtime.objects.ToArray();
         public static GameObject Find(string name) => Runtime.objects.Find(g => g.name == name && g.activeInHierarchy) ?? Runtime.objects.Find(g => g.name == name);

@@ -57,15 +57,17 @@ namespace UnityEngine.EventSystems
             Send<ISelectHandler>(go, h => h.OnSelect(data));
         }
 
-        // Host/tests: a click on this object without the mouse (pointer down, then click, bubbling up to the handler).
+        // Host/tests: a click on this object without the mouse (pointer down, then click, bubbling up to the handler);
+        // false when no active handler takes it or the control that would is not interactable.
         public static bool Click(GameObject target)
         {
             var data = new PointerEventData(current) { position = Input.mousePosition };
             current?.SetSelectedGameObject(Handler<ISelectHandler>(target));
             Send<IPointerDownHandler>(Handler<IPointerDownHandler>(target), h => h.OnPointerDown(data));
             GameObject go = Handler<IPointerClickHandler>(target);
+            bool taken = go != null && !(go.GetComponent<Selectable>() is Selectable s && !s.IsInteractable());
             Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
-            return go != null;
+            return taken;
         }
 
         void Update()

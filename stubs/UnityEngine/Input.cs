@@ -50,8 +50,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
         public static bool GetKeyUp(KeyCode k) => up.Contains(k);
         public static bool GetKey(string name) => held.Contains(Key(name));
-        public static bool GetKeyDown(string name) => down.Contains(Key(name));
-        public static bool GetKeyUp(string name) => up.Contains(Key(name));
         public static bool GetMouseButton(int b) => held.Contains(KeyCode.Mouse0 + b);
         public static bool GetMouseButtonDown(int b) => down.Contains(KeyCode.Mouse0 + b);
         public static bool GetMouseButtonUp(int b) => up.Contains(KeyCode.Mouse0 + b);

@@ -98,12 +98,6 @@ namespace UnityEngine
             catch (JsonException ex) { throw new ArgumentException("JSON parse error: " + ex.Message); }
         }
 
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-        public static object FromJson(string json, Type type)
-        {
-            if (typeof(Object).IsAssignableFrom(type)) throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
-            using (JsonDocument d = Parse(json)) return Read(d.RootElement, type, New(type));
-        }
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             if (objectToOverwrite == null) throw new ArgumentNullException(nameof(objectToOverwrite));
@@ -145,7 +139,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static string path;
-        static Dictionary<string, object> prefs;
+        static Dictionary<string, string> prefs;
 
         // The file: PLAYERPREFS_PATH if set, else playerprefs.json in the current directory. Setting it reloads.
         public static string Path
@@ -154,20 +148,13 @@ namespace UnityEngine
             set { path = value; prefs = null; }
         }
 
-        static Dictionary<string, object> Prefs
+        static Dictionary<string, string> Prefs
         {
             get
             {
                 if (prefs != null) return prefs;
-                prefs = new Dictionary<string, object>();
-                if (!File.Exists(Path)) return prefs;
-                try
-                {
-                    using JsonDocument d = JsonDocument.Parse(File.ReadAllText(Path));
-                    foreach (JsonProperty kind in d.RootElement.EnumerateObject())
-                        foreach (JsonProperty p in kind.Value.EnumerateObject())
-                            prefs[p.Name] = kind.Name == "int" ? p.Value.GetInt32() : kind.Name == "float" ? p.Value.GetSingle() : (object)p.Value.GetString();
-                }
+                prefs = new Dictionary<string, string>();
+                try { if (File.Exists(Path)) prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(Path)); }
                 catch (Exception e) { Debug.LogWarning("PlayerPrefs: cannot read " + Path + ": " + e.Message); }
                 return prefs;
             }
@@ -177,37 +164,14 @@ namespace UnityEngine
 
         public static void Save()
         {
-            var ms = new MemoryStream();
-            using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = true }))
-            {
-                w.WriteStartObject();
-                foreach (string kind in new[] { "string", "int", "float" })
-                {
-                    w.WriteStartObject(kind);
-                    foreach (var p in Prefs)
-                        if (p.Value is string s && kind == "string") w.WriteString(p.Key, s);
-                        else if (p.Value is int i && kind == "int") w.WriteNumber(p.Key, i);
-                        else if (p.Value is float f && kind == "float") w.WriteNumber(p.Key, f);
-                    w.WriteEndObject();
-                }
-                w.WriteEndObject();
-            }
-            string dir = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(Path));
-            Directory.CreateDirectory(dir);
-            File.WriteAllBytes(Path + ".tmp", ms.ToArray());
+            Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(Path)));
+            File.WriteAllText(Path + ".tmp", JsonSerializer.Serialize(Prefs, new JsonSerializerOptions { WriteIndented = true }));
             File.Move(Path + ".tmp", Path, true);
         }
 
-        static void Set(string key, object value) { Prefs[key] = value; Save(); }
-        static T Get<T>(string key, T fallback) => Prefs.TryGetValue(key, out object v) && v is T t ? t : fallback;
-        public static void SetString(string key, string value) => Set(key, value ?? "");
-        public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
-        public static void SetInt(string key, int value) => Set(key, value);
-        public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static void SetFloat(string key, float value) => Set(key, value);
-        public static float GetFloat(string key, float defaultValue = 0) => Get(key, defaultValue);
+        public static void SetString(string key, string value) { Prefs[key] = value ?? ""; Save(); }
+        public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out string v) ? v : defaultValue;
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
         public static void DeleteAll() { Prefs.Clear(); Save(); }
     }
 }

@@ -11,9 +11,7 @@ namespace UnityEngine.AI
         public Vector3 destination { get; set; }
         public bool hasPath { get; private set; }
         public Vector3 velocity { get; private set; }
-        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, destination) : 0;
         public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
-        public void ResetPath() { hasPath = false; velocity = Vector3.zero; }
 
         void Update()
         {
@@ -34,8 +32,7 @@ namespace UnityEngine
 {
     public class Light : Behaviour
     {
-        public float intensity = 1f, range = 10f;
-        public Color color = Color.white;
+        public float intensity = 1f;
     }
 
     public class AudioSource : Behaviour
@@ -63,7 +60,6 @@ namespace UnityEngine
             get { if (!instanced) { mat = mat != null ? new Material(mat) { name = mat.name + " (Instance)" } : new Material(); instanced = true; } return mat; }
             set { mat = value; instanced = true; }
         }
-        public Material sharedMaterial { get => mat; set { mat = value; instanced = false; } }
     }
 
     public class MeshRenderer : Renderer { }

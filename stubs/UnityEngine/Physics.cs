@@ -12,7 +12,6 @@ namespace UnityEngine
         Vector3 dir;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
         public Vector3 direction { get => dir; set => dir = value.normalized; }
-        public Vector3 GetPoint(float distance) => origin + dir * distance;
     }
 
     public struct RaycastHit
@@ -131,11 +130,7 @@ namespace UnityEngine
     }
 
     // A marker making its object's colliders report trigger messages; not simulated.
-    public class Rigidbody : Component
-    {
-        public Vector3 velocity;
-        public bool useGravity = true, isKinematic;
-    }
+    public class Rigidbody : Component { }
 
     public static class Physics
     {

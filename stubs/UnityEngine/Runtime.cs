@@ -159,7 +159,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, root = e, method = method };
+            var c = new Coroutine { owner = owner, method = method };
             c.stack.Push(e);
             routines.Add(c);
             Step(c);
@@ -207,8 +207,7 @@ namespace UnityEngine
             }
             if (typeof(Transform).IsAssignableFrom(t)) return ReplaceTransform(g, t);
             foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rt in new[] { r.m_Type0, r.m_Type1 })
-                    if (rt != null && !rt.IsAbstract && g.GetComponent(rt) == null) AddComponent(g, rt);
+                if (r.m_Type0 != null && !r.m_Type0.IsAbstract && g.GetComponent(r.m_Type0) == null) AddComponent(g, r.m_Type0);
             var c = (Component)Activator.CreateInstance(t, true);
             c.gameObject = g;
             g.components.Add(c);

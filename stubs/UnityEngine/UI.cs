@@ -26,7 +26,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] string m_Text = "";
         public string text { get => m_Text; set => m_Text = value ?? ""; }
-        public Font font { get; set; }
     }
 
     public class Image : MaskableGraphic
@@ -93,25 +92,21 @@ namespace UnityEngine.UI
         public void OnPointerClick(PointerEventData eventData) => Click();
     }
 
-    public class InputField : Selectable
+    // What both input fields (this package's and TMPro's) hold: the typed text.
+    public abstract class TextInputField : Selectable
     {
-        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [SerializeField] string m_Text = "";
-        [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-        [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
-        public ContentType contentType { get; set; }
-        public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public SubmitEvent onEndEdit { get => m_OnEndEdit; set => m_OnEndEdit = value; }
-        public string text
-        {
-            get => m_Text;
-            set { value ??= ""; if (m_Text == value) return; m_Text = value; m_OnValueChanged.Invoke(value); }
-        }
+        public string text { get => m_Text; set => m_Text = value ?? ""; }
     }
 
-    public class Dropdown : Selectable
+    public class InputField : TextInputField
+    {
+        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
+        public ContentType contentType { get; set; }
+    }
+
+    // What both dropdowns (this package's and TMPro's) hold: the options and the chosen one.
+    public abstract class OptionsDropdown : Selectable
     {
         [Serializable] public class OptionData { public string text; public OptionData() { } public OptionData(string text) { this.text = text; } }
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
@@ -127,20 +122,21 @@ namespace UnityEngine.UI
         }
     }
 
+    public class Dropdown : OptionsDropdown { }
+
     public class Slider : Selectable
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
-        [SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
+        [SerializeField] float m_MaxValue = 1f, m_Value;
         public SliderEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         public RectTransform fillRect { get; set; }
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
         public float value { get => m_Value; set => Set(value); }
 
         void Set(float v)
         {
-            v = Mathf.Clamp(v, m_MinValue, m_MaxValue);
+            v = Mathf.Clamp(v, 0, m_MaxValue);
             if (m_Value == v) return;
             m_Value = v;
             m_OnValueChanged.Invoke(v);
