@@ -14,7 +14,7 @@ namespace UnityEngine
             get
             {
                 Camera first = null;
-                foreach (GameObject go in EngineHost.Objects)
+                foreach (GameObject go in Runtime.objects)
                     if (go != null && go.activeInHierarchy)
                         foreach (Camera c in go.GetComponents<Camera>())
                             if (c.enabled)
@@ -70,10 +70,5 @@ namespace UnityEngine
             if (down && hover != null) { pressed = hover; Physics.Send(pressed, "OnMouseDown", null); }
             if (Input.GetMouseButtonUp(0) && pressed != null) { Physics.Send(pressed, "OnMouseUp", null); pressed = null; }
         }
-    }
-
-    internal static partial class EngineHooks
-    {
-        static partial void MouseMessages() => Camera.MouseStep();
     }
 }

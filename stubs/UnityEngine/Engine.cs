@@ -1,36 +1,24 @@
-// Stand-in for the game engine (UnityEngine): the host's entry (EngineHost) and the frame hooks into the other engine files.
+// Stand-in for the game engine (UnityEngine): the host's entry (EngineHost).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 
 namespace UnityEngine
 {
-    internal static partial class EngineHooks
-    {
-        internal static void FrameStart() { InputFrameStart(); }
-        internal static void AfterFixedStep() { PhysicsFixedStep(); }
-        internal static void BeforeUpdate() { MouseMessages(); }
-        internal static void FrameEnd() { InputFrameEnd(); }
-        internal static void Reset() { ResetOthers(); }
-        static partial void InputFrameStart();
-        static partial void PhysicsFixedStep();
-        static partial void MouseMessages();
-        static partial void InputFrameEnd();
-        static void ResetOthers()
-        {
-            Input.ResetState(); Cursor.ResetState(); Screen.ResetState(); QualitySettings.ResetState();
-            Physics.ResetState(); Camera.ResetState(); Gizmos.ResetState(); PlayerPrefs.ResetState();
-            EventSystems.EventSystem.ResetState();
-        }
-    }
-
     public static class EngineHost
     {
         static readonly Stopwatch clock = Stopwatch.StartNew();
         static double last = -1;
         public static Action<string> Log = Console.WriteLine;
         public static bool QuitRequested => Runtime.quitDone;
-        public static void Reset() { Runtime.Reset(); EngineHooks.Reset(); last = -1; }
+        public static void Reset()
+        {
+            Runtime.Reset();
+            Input.ResetState(); Cursor.ResetState(); Screen.ResetState(); QualitySettings.ResetState();
+            Physics.ResetState(); Camera.ResetState(); Gizmos.ResetState(); PlayerPrefs.ResetState();
+            EventSystems.EventSystem.ResetState();
+            last = -1;
+        }
         public static void RegisterScene(string name, Action build) => Runtime.scenes[name] = build;
         public static void LoadScene(string name) => Runtime.LoadScene(name);
         public static void Frame()

@@ -159,12 +159,6 @@ namespace UnityEngine
         }
     }
 
-    internal static partial class EngineHooks
-    {
-        static partial void InputFrameStart() { Input.FrameStart(); }
-        static partial void InputFrameEnd() { Input.FrameEnd(); }
-    }
-
     public enum CursorLockMode { None, Locked, Confined }
 
     public static class Cursor

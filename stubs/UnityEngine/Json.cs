@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.Json;
 
@@ -35,24 +34,15 @@ namespace UnityEngine
             }
         }
 
-        static Type Element(Type t) =>
-            t.IsArray && t.GetArrayRank() == 1 ? t.GetElementType() :
-            t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
-
         static bool Serializable(Type t)
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return true;
-            Type e = Element(t);
-            if (e != null) return Element(e) == null && Serializable(e);
+            Type e = Runtime.Element(t);
+            if (e != null) return Runtime.Element(e) == null && Serializable(e);
             if (typeof(Object).IsAssignableFrom(t) || t.IsAbstract || t.IsInterface || t.IsPointer || t.ContainsGenericParameters) return false;
             if (t.IsValueType && t.Assembly == typeof(Object).Assembly) return true;
             return t.IsDefined(typeof(SerializableAttribute), false) && !(t.Namespace ?? "").StartsWith("System");
         }
-
-        static object New(Type t) =>
-            t.IsValueType ? Activator.CreateInstance(t) :
-            t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
 
         public static string ToJson(object obj) => ToJson(obj, false);
         public static string ToJson(object obj, bool prettyPrint)
@@ -73,7 +63,7 @@ namespace UnityEngine
             else if (t == typeof(double)) w.WriteNumberValue((double)v);
             else if (t == typeof(ulong)) w.WriteNumberValue((ulong)v);
             else if (t.IsPrimitive || t.IsEnum) w.WriteNumberValue(Convert.ToInt64(v));
-            else if ((e = Element(t)) != null)
+            else if ((e = Runtime.Element(t)) != null)
             {
                 w.WriteStartArray();
                 if (v != null && depth < MaxDepth) foreach (object x in (IEnumerable)v) Write(w, x, e, depth + 1);
@@ -84,7 +74,7 @@ namespace UnityEngine
                 w.WriteStartObject();
                 if (depth < MaxDepth)
                 {
-                    v ??= New(t);
+                    v ??= Runtime.New(t);
                     foreach (FieldInfo f in Fields(t)) { w.WritePropertyName(f.Name); Write(w, f.GetValue(v), f.FieldType, depth + 1); }
                 }
                 w.WriteEndObject();
@@ -118,18 +108,18 @@ namespace UnityEngine
                 object n = e.TryGetInt64(out long l) ? l : e.TryGetUInt64(out ulong u) ? u : (object)(long)e.GetDouble();
                 return t.IsEnum ? Enum.ToObject(t, n) : Convert.ChangeType(n, t);
             }
-            if ((el = Element(t)) != null)
+            if ((el = Runtime.Element(t)) != null)
             {
                 if (k != JsonValueKind.Array) return old;
                 var items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(el));
-                foreach (JsonElement x in e.EnumerateArray()) items.Add(Read(x, el, el.IsValueType ? New(el) : el == typeof(string) ? "" : null));
+                foreach (JsonElement x in e.EnumerateArray()) items.Add(Read(x, el, el.IsValueType ? Runtime.New(el) : el == typeof(string) ? "" : null));
                 if (!t.IsArray) return items;
                 Array a = Array.CreateInstance(el, items.Count);
                 items.CopyTo(a, 0);
                 return a;
             }
             if (k != JsonValueKind.Object) return old;
-            object target = old ?? New(t);
+            object target = old ?? Runtime.New(t);
             foreach (FieldInfo f in Fields(t))
                 if (e.TryGetProperty(f.Name, out JsonElement p)) f.SetValue(target, Read(p, f.FieldType, f.GetValue(target)));
             return target;

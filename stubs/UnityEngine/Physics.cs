@@ -141,7 +141,7 @@ namespace UnityEngine
         internal static List<Collider> Colliders()
         {
             var list = new List<Collider>();
-            foreach (GameObject go in EngineHost.Objects)
+            foreach (GameObject go in Runtime.objects)
                 if (go != null && go.activeInHierarchy)
                     foreach (Collider c in go.GetComponents<Collider>()) if (c.Live) list.Add(c);
             return list;
@@ -221,10 +221,5 @@ namespace UnityEngine
             touching.Clear();
             gravity = new Vector3(0, -9.81f, 0);
         }
-    }
-
-    internal static partial class EngineHooks
-    {
-        static partial void PhysicsFixedStep() => Physics.Step();
     }
 }

@@ -117,7 +117,7 @@ namespace UnityEngine
             Time.time = (float)now;
             Time.deltaTime = dt;
             lock (Debug.drawnLines) Debug.drawnLines.Clear();
-            EngineHooks.FrameStart();
+            Input.FrameStart();
             foreach (var b in behaviours.ToArray())
                 if (!b.started && b.awoken && b.isActiveAndEnabled) { b.started = true; Send(b, "Start"); }
             while (fixedNow + Fixed <= now + 1e-9)
@@ -126,18 +126,18 @@ namespace UnityEngine
                 Time.time = (float)fixedNow;
                 Time.deltaTime = (float)Fixed;
                 Each("FixedUpdate");
-                EngineHooks.AfterFixedStep();
+                Physics.Step();
             }
             Time.time = (float)now;
             Time.deltaTime = dt;
-            EngineHooks.BeforeUpdate();
+            Camera.MouseStep();
             Each("Update");
             foreach (var c in routines.ToArray())
                 if (!c.done && c.frame != frameNo && now >= c.resumeAt - 1e-9 && (c.waitFor == null || c.waitFor.done)) Step(c);
             routines.RemoveAll(c => c.done);
             context.Pump();
             Each("LateUpdate");
-            EngineHooks.FrameEnd();
+            Input.FrameEnd();
             foreach (var d in doomed.ToArray())
                 if (d.at <= now + 1e-9) { doomed.Remove(d); DestroyNow(d.o); }
             if (pendingScene != null) { var s = pendingScene; pendingScene = null; LoadScene(s); }
@@ -354,7 +354,7 @@ namespace UnityEngine
 
         static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
 
-        static Type Element(Type t) => t.IsArray ? t.GetElementType() : IsList(t) ? t.GetGenericArguments()[0] : null;
+        internal static Type Element(Type t) => t.IsArray && t.GetArrayRank() == 1 ? t.GetElementType() : IsList(t) ? t.GetGenericArguments()[0] : null;
 
         static bool EngineKeeps(Type t)
         {
@@ -364,7 +364,7 @@ namespace UnityEngine
                 || (t.IsValueType && t.Assembly == engine) || SerializableType(t);
         }
 
-        static object New(Type t)
+        internal static object New(Type t)
         {
             try { return Activator.CreateInstance(t, true); }
             catch (MissingMethodException) { return RuntimeHelpers.GetUninitializedObject(t); }
