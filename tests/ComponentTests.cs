@@ -35,17 +35,6 @@ public class ComponentTests : GameTest
         return g;
     }
 
-    // A private serialized field set as the inspector would.
-    static void Set(object target, string name, object value)
-    {
-        for (var t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(name, Any | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(target, value); return; }
-        }
-        throw new MissingFieldException(target.GetType().Name, name);
-    }
-
     // The inspector's context menus: a [ContextMenuItem] on a field or a [ContextMenu] method, found by the menu text.
     static object Menu(Component c, string item)
     {
@@ -163,7 +152,7 @@ public class ComponentTests : GameTest
     {
         const float dt = 0.1f;
         var dash = Go("dash").AddComponent<Dash>();
-        Set(dash, "dashDuration", 0.5f);
+        LauncherScene.Set(dash, "dashDuration", 0.5f);
         Frames(1, dt);
         for (int i = 0; i < 2; i++) { Input.SetKey(KeyCode.LeftShift, true); Frames(1, dt); Input.SetKey(KeyCode.LeftShift, false); Frames(1, dt); }
         Frames(1, dt);
@@ -206,8 +195,8 @@ public class ComponentTests : GameTest
         var target = Go("target", new Vector3(4, 2, 0)).transform;
         var lerp = Go("lerper", new Vector3(0, 2, 0)).AddComponent<LerpingExample>();
         lerp.pendingTransform = target;
-        Set(lerp, "RunAsynUpdates", true);
-        Set(lerp, "desireDuration", 1f);
+        LauncherScene.Set(lerp, "RunAsynUpdates", true);
+        LauncherScene.Set(lerp, "desireDuration", 1f);
 
         var xs = new List<float>();
         Assert.True(Until(() => { xs.Add(lerp.transform.position.x); return lerp.transform.position == target.position; }, 30));
@@ -217,7 +206,7 @@ public class ComponentTests : GameTest
         Assert.True(Until(() => lerp.targetedTranfrom == null));
         for (int i = 0; i < 30; i++) { Frames(1); Thread.Sleep(2); }
         Assert.Equal(target.position, lerp.transform.position);
-        Set(lerp, "RunAsynUpdates", false);
+        LauncherScene.Set(lerp, "RunAsynUpdates", false);
     }
 
     [Fact]
@@ -286,11 +275,11 @@ public class ComponentTests : GameTest
         var example = Go("example").AddComponent<BuildSystemExample>();
         example.cam = cam;
         example.pendingObject = Go("pending");
-        Set(example, "layerMask", (LayerMask)(-1));
+        LauncherScene.Set(example, "layerMask", (LayerMask)(-1));
         Input.SetMousePosition(cam.WorldToScreenPoint(new Vector3(1.3f, 0, 12.2f)));
         Frames(1);
         Near(new Vector3(1.3f, 0, 12.2f), example.pendingObject.transform.position);
-        Set(example, "isGridEnabled", true);
+        LauncherScene.Set(example, "isGridEnabled", true);
         Frames(1);
         Near(new Vector3(1.5f, 0.5f, 12f), example.pendingObject.transform.position);
     }
@@ -340,7 +329,7 @@ public class ComponentTests : GameTest
         agro.transform.eulerAngles = new Vector3(0, 30, 0);
         agro.AddComponent<SphereCollider>().radius = 4;
         var gizmos = agro.AddComponent<AgroGizmos>();
-        Set(gizmos, "FOVrange", 90f);
+        LauncherScene.Set(gizmos, "FOVrange", 90f);
         Frames(1);
 
         typeof(AgroGizmos).GetMethod("OnDrawGizmos", Any).Invoke(gizmos, null);
@@ -379,7 +368,7 @@ public class ComponentTests : GameTest
         cam.transform.eulerAngles = new Vector3(0, 90, 0);
         var hero = Go("hero").transform;
         var animator = hero.gameObject.AddComponent<Animator>();
-        Set(hero.gameObject.AddComponent<HeavyMovementAnimations>(), "cameraT", cam.transform);
+        LauncherScene.Set(hero.gameObject.AddComponent<HeavyMovementAnimations>(), "cameraT", cam.transform);
         Frames(1);
         Assert.True(animator.GetBool("isInCombat"));
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -69,6 +70,13 @@ public abstract class GameTest : IDisposable
     protected bool Logged(string part)
     {
         lock (Logs) return Logs.Exists(l => l.Contains(part));
+    }
+
+    // The last token the server mailed to this address, once it has.
+    protected string Token(string email)
+    {
+        Assert.True(Until(() => Logged("mail to " + email + ": token ")));
+        lock (Logs) return Regex.Match(Logs.FindLast(l => l.Contains("mail to " + email + ": token ")), @"token (\d+)").Groups[1].Value;
     }
 
     protected static object Field(object target, string name)

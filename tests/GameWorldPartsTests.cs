@@ -262,7 +262,7 @@ public class GameWorldPartsTests : GameTest
         var card = Item("card", new Vector2(-700, 300));
         var group = card.gameObject.AddComponent<CanvasGroup>();
         var example = card.gameObject.AddComponent<ExampleEventSystem>();
-        typeof(ExampleEventSystem).GetField("canvas", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(example, canvas);
+        LauncherScene.Set(example, "canvas", canvas);
         Mouse(260, 840, true);
         Mouse(300, 830);
         Assert.Equal(0.8f, group.alpha);

@@ -35,8 +35,7 @@ public class GameWorldTests : GameTest
         Get<InputField>("loginUserEmail_InputField").text = name + "@mail.test";
         Get<InputField>("loginUserPassword_InputField").text = "secret1";
         Assert.True(Get<Button>("RegisterButton_").Click());
-        string token = null;
-        Assert.True(Until(() => (token = Token(name + "@mail.test")) != null));
+        string token = Token(name + "@mail.test");
         Assert.True(Until(() => Active("Account_Registration_Verification_Token_InputField")));
         Get<InputField>("Account_Registration_Verification_Token_InputField").text = token;
         Assert.True(Get<Button>("RegisterUser_WithToken_SubmissionButton_GameObject").Click());
@@ -45,12 +44,6 @@ public class GameWorldTests : GameTest
         GlobalUser user = null;
         Assert.True(Until(() => (user = Obj("Device_User: " + name)?.GetComponent<GlobalUser>()) != null));
         return user;
-    }
-
-    string Token(string email)
-    {
-        lock (Logs)
-            return Logs.Select(l => Regex.Match(l, "mail to " + Regex.Escape(email) + ": token (\\d+)")).Where(m => m.Success).Select(m => m.Groups[1].Value).FirstOrDefault();
     }
 
     static void Mouse(float dx, float dy) { Input.SetMouseDelta(dx, dy); Frames(1); }

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Text.RegularExpressions;
 using IxvaVo;
 using IxvaVo.GameContent;
 using MelvoLor;
@@ -45,12 +44,6 @@ public class LauncherTests : GameTest
     }
 
     bool Says(string text) => Until(() => Alert.text == text);
-
-    string Token(string email)
-    {
-        Assert.True(Until(() => Logged("mail to " + email + ": token ")));
-        lock (Logs) return Regex.Match(Logs.Last(l => l.Contains("mail to " + email + ": token ")), @"token (\d+)").Groups[1].Value;
-    }
 
     void Register(string name, string email, string password)
     {
