@@ -372,6 +372,9 @@ public class GameWorldTests : GameTest
         Assert.False(Active("PopUp_Windows_Panel"));
         Assert.Equal(new[] { "None", "X" }, new[] { KeyText("Crouch"), KeyText("Jump") });
         Assert.Equal(new[] { KeyCode.None, KeyCode.X }, new[] { 0, 2 }.Select(i => controller().Gameplay_Keyboard_Generic_Action_Abilities_Keys[i].Activation_KeyCode));
+        Assert.Equal("", Get<TMP_Text>("popUpText").text);
+        Press(KeyCode.I);
+        Assert.True(Active("InventoryPanel"));
 
         EventSystem.Click(Obj("Quit_Application"));
         Assert.True(EngineHost.QuitRequested);

@@ -66,6 +66,7 @@ namespace IxvaVo
                     return;
                 case MenuButtonType.OverWrite_Keybind:
                     UiManager._Script._Settings_Menu_Panel.thisGameSetting_Controller_Menu_Panel.Rebind_Key();
+                    UiManager._Script._Settings_Menu_Panel.thisGameSetting_Controller_Menu_Panel.current_Menu_Ui_Button.OnPointerExit(eventData);
                     UiManager._Script.PopUp_Windows.PopUp_Windows_Panel.SetActive(false);
                     return;
             }
