@@ -48,8 +48,12 @@ public class GameWorldTests : GameTest
 
     static void Mouse(float dx, float dy) { Input.SetMouseDelta(dx, dy); Frames(1); }
 
-    // Real-time frames: offline the game takes its input step on its own clock.
-    static void Wait(float seconds) => Until(() => false, seconds);
+    // Runs frames until the game has taken its input step this many times: offline it takes it on its own clock.
+    static void Steps(GlobalUser user, int count) => Assert.True(Until(() =>
+    {
+        if (user.device_User_KeyBoard_Mouse_Input.can_runDratelinNetFrame) count--;
+        return count < 0;
+    }, 30));
 
     static List<string> View(string content)
     {
@@ -185,27 +189,34 @@ public class GameWorldTests : GameTest
         Assert.True(Until(() => t.position.y < 0.05f && user.characterController.isGrounded, 30));
         Assert.True(t.position.y > -0.01f);
 
-        // The median distance of the frames in which the player moved.
-        float Stride(float seconds)
+        float Speed() => user.animator.GetFloat(speedParameter);
+        // The median distance of 21 steps in which the player moved.
+        float Stride()
         {
             var strides = new List<float>();
             Vector3 last = t.position;
-            Until(() => { float d = (t.position - last).magnitude; if (d > 1e-4f) strides.Add(d); last = t.position; return false; }, seconds);
-            return strides.OrderBy(d => d).ElementAt(strides.Count / 2);
+            Assert.True(Until(() => { float d = (t.position - last).magnitude; if (d > 1e-4f) strides.Add(d); last = t.position; return strides.Count == 21; }, 30));
+            return strides.OrderBy(d => d).ElementAt(10);
         }
         Input.SetKey(KeyCode.W, true);
         Assert.True(Until(() => t.position.z > -2.8f, 30));
         Assert.Equal(0, t.position.x, 3);
-        float walk = Stride(1);
-        Assert.InRange(user.animator.GetFloat(speedParameter), 0.4f, 0.55f);
+        float walk = Stride();
+        Assert.InRange(Speed(), 0.4f, 0.55f);
         Input.SetKey(KeyCode.LeftShift, true);
-        float run = Stride(1);
-        Assert.InRange(user.animator.GetFloat(speedParameter), 0.9f, 1.05f);
+        Assert.True(Until(() => Speed() >= 0.9f, 30));
+        float run = Stride();
+        Assert.InRange(Speed(), 0.9f, 1.05f);
         Assert.InRange(run / walk, 1.7f, 2.3f);
         Input.SetKey(KeyCode.W, false);
-        Wait(0.5f);
+        // Settled: the step sees no direction and the speed has eased to its target.
+        Assert.True(Until(() =>
+        {
+            object move = user.device_User_CharacterController_Free_Movement;
+            return (Vector2)Field(move, "inputDirection") == Vector2.zero && Math.Abs((float)Field(move, "current_Speed") - (float)Field(move, "Movement_Speed")) < 1e-3f;
+        }, 30));
         Vector3 from = t.position;
-        Wait(1);
+        Steps(user, 20);
         Assert.InRange((t.position - from).magnitude, 0, 0.01f); // Shift alone does not move the player
         Input.SetKey(KeyCode.LeftShift, false);
 
@@ -222,7 +233,8 @@ public class GameWorldTests : GameTest
         EventSystem.current.SetSelectedGameObject(Obj("tMP_InputField"));
         Frames(2);
         from = t.position;
-        Wait(1);
+        Assert.True(Until(() => user.device_User_KeyBoard_Mouse_Input.can_runDratelinNetFrame));
+        Frames(5); // the step that is due waits while the chat is selected
         Assert.Equal(from, t.position);
         EventSystem.current.SetSelectedGameObject(null);
         Assert.True(Until(() => t.position.x > from.x + 0.05f, 30));
@@ -234,6 +246,7 @@ public class GameWorldTests : GameTest
         var user = Offline();
         var cam = user._NetworkCamera;
         var view = cam._User_CharacterController_Camera_View_Collider.transform;
+        Assert.True(Until(() => user.characterController.isGrounded)); // the first step sets the player on the floor, where it stays
         Assert.Equal(user.transform.position + Vector3.up, cam.transform.position);
         Mouse(300, 0);
         Assert.Equal(new Vector3(0, 30, 0), cam.transform.eulerAngles);
