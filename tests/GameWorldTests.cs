@@ -233,7 +233,7 @@ public class GameWorldTests : GameTest
         EventSystem.current.SetSelectedGameObject(Obj("tMP_InputField"));
         Frames(2);
         from = t.position;
-        Assert.True(Until(() => user.device_User_KeyBoard_Mouse_Input.can_runDratelinNetFrame));
+        Steps(user, 0);
         Frames(5); // the step that is due waits while the chat is selected
         Assert.Equal(from, t.position);
         EventSystem.current.SetSelectedGameObject(null);
