@@ -16,7 +16,7 @@ public class Armor_Equipment_Template_Class
 
     public HEAD_EQUIPMENT_STATS STATS = new HEAD_EQUIPMENT_STATS();
 }
-[SerializeField]
+[System.Serializable]
 public class HEAD_EQUIPMENT_STATS
 {
     public float DEFENCE;

@@ -36,9 +36,9 @@ public class BuildSystemExample : MonoBehaviour
         var xDiff = pos % gridSize;
         pos -= xDiff;
 
-        if (xDiff > (gridSize / 2))
+        if (Mathf.Abs(xDiff) > (gridSize / 2))
         {
-            pos += gridSize;
+            pos += Mathf.Sign(xDiff) * gridSize;
         }
         return pos;
     }

@@ -1,7 +1,7 @@
 /*
  * Keyboard flight for an animated character: the vertical axis moves it forward and the horizontal
- * axis turns it. Space lifts it and sets the animator's isFlying flag. While the
- * CharacterController reports no ground, it sinks 0.05 units per frame.
+ * axis turns it. Space lifts it and sets the animator's isFlying flag, which the ground clears.
+ * While the CharacterController reports no ground, it sinks 0.05 units per frame.
  */
 using UnityEngine;
 
@@ -37,9 +37,7 @@ public class Flight : MonoBehaviour
         }
 
         if (characterController_GroundDetector.isGrounded){
-            // This adds a second turn, so on the ground a full axis at 100 degrees per second
-            // turns 200.
-            transform.Rotate(0, rotation, 0);
+            anim.SetBool("isFlying", false);
 
         }else if(!characterController_GroundDetector.isGrounded){
             transform.Translate(0, -.05f, 0);

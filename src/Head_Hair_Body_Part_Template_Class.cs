@@ -1,6 +1,7 @@
 using System;
 using IxvaVo;
 
+[Serializable]
 public struct Head_Hair_Body_Part_Template_Class {
 
     public string NAME;

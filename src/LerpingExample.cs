@@ -48,6 +48,11 @@ public class LerpingExample : MonoBehaviour
         Run_Aync_Update();
     }
 
+    void OnDestroy()
+    {
+        RunAsynUpdates = false;
+    }
+
     async Task DelayUpdate()
     {
         try

@@ -28,8 +28,8 @@ public class MapGenerator : MonoBehaviour
             for (int y = 0; y < mapSize.y; y++)
             {
                 Vector3 tilePosition = new Vector3(-mapSize.x / 2 + 0.5f + x + transform.position.x, 0 + transform.position.y, -mapSize.y / 2 + 0.5f + y + transform.position.z);
-                Transform newTile = Instantiate(tilePrefab, tilePosition, Quaternion.Euler(Vector3.right));
-                newTile.localScale = Vector3.one * Outline_Percent;
+                Transform newTile = Instantiate(tilePrefab, tilePosition, Quaternion.Euler(Vector3.right * 90));
+                newTile.localScale = Vector3.one * (1 - Outline_Percent);
                 newTile.SetParent(transform);
             }
         }

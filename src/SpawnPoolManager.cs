@@ -40,6 +40,7 @@ public class SpawnPoolManager : MonoBehaviour
             GameObject _object = poolDictionary[_prefabID].Dequeue();
             _object.transform.position = position;
             _object.transform.rotation = rotation;
+            _object.SetActive(true);
             poolDictionary[_prefabID].Enqueue(_object);
         }
     }

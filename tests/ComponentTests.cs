@@ -68,7 +68,7 @@ public class ComponentTests : GameTest
     }
 
     [Fact]
-    public void Flight_GoesForwardTurnsTwiceAsFastOnTheGroundLiftsWithSpaceAndSinksInTheAir()
+    public void Flight_GoesForwardAndTurnsLiftsWithSpaceAndSinksInTheAir_AndTheGroundClearsIsFlying()
     {
         Go("floor", new Vector3(0, -0.5f, 0)).AddComponent<BoxCollider>().size = new Vector3(50, 1, 50);
         Transform Flyer(string name, Vector3 at) => Go(name, at, typeof(CharacterController), typeof(Animator), typeof(Flight)).transform;
@@ -83,12 +83,13 @@ public class ComponentTests : GameTest
 
         Hold(true, KeyCode.D); Frames(20); Hold(false, KeyCode.D); Frames(30);
         Assert.True(air.eulerAngles.y > 10);
-        Assert.Equal(2 * air.eulerAngles.y, ground.eulerAngles.y, 2);
+        Assert.Equal(air.eulerAngles.y, ground.eulerAngles.y, 2);
 
         Hold(true, KeyCode.Space); Frames(3); Hold(false, KeyCode.Space); Frames(1);
         Assert.Equal(10 - 0.05f * 115 + 3, air.position.y, 3);
         Assert.Equal(4, ground.position.y, 3);
         Assert.True(air.GetComponent<Animator>().GetBool("isFlying"));
+        Assert.False(ground.GetComponent<Animator>().GetBool("isFlying"));
     }
 
     [Fact]
@@ -247,14 +248,13 @@ public class ComponentTests : GameTest
         var map = Go("map", new Vector3(10, 1, 5)).AddComponent<MapGenerator>();
         map.tilePrefab = tile.transform;
         map.mapSize = new Vector2(3, 2);
-        map.Outline_Percent = 0.9f;
 
         Frames(10);
         var tiles = Enumerable.Range(0, map.transform.childCount).Select(map.transform.GetChild).ToList();
         Assert.Equal(6, tiles.Count);
         var expected = from x in new[] { 9f, 10, 11 } from z in new[] { 4.5f, 5.5f } select new Vector3(x, 1, z);
         Assert.All(expected.Zip(tiles), p => Near(p.First, p.Second.position));
-        Assert.All(tiles, t => { Assert.Equal(Vector3.one * 0.9f, t.localScale); Assert.True(t.gameObject.activeInHierarchy); });
+        Assert.All(tiles, t => { Assert.Equal(Vector3.one * 0.9f, t.localScale); Near(new Vector3(90, 0, 0), t.eulerAngles); Assert.True(t.gameObject.activeInHierarchy); });
     }
 
     [Fact]
@@ -282,6 +282,9 @@ public class ComponentTests : GameTest
         LauncherScene.Set(example, "isGridEnabled", true);
         Frames(1);
         Near(new Vector3(1.5f, 0.5f, 12f), example.pendingObject.transform.position);
+        Input.SetMousePosition(cam.WorldToScreenPoint(new Vector3(-1.3f, 0, 12.2f)));
+        Frames(1);
+        Near(new Vector3(-1.5f, 0.5f, 12f), example.pendingObject.transform.position);
     }
 
     [Fact]
@@ -299,6 +302,7 @@ public class ComponentTests : GameTest
         {
             pool.ReuseObject(prefab, new Vector3(i, 0, 0), Quaternion.Euler(0, 90, 0), pools);
             Assert.Equal(new Vector3(i, 0, 0), copies[(i - 1) % 3].transform.position);
+            Assert.True(copies[(i - 1) % 3].activeSelf);
         }
     }
 
