@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using IxvaVo;
 using IxvaVo.GameContent;
 using MelvoLor;
@@ -45,6 +47,43 @@ public class LauncherTests : GameTest
 
     bool Says(string text) => Until(() => Alert.text == text);
 
+    // A server played by the test on a free port: Open_Accepted to each client (UDP bound too, unanswered), then the
+    // messages the test writes, as the stream brings them; Read waits until what the client sent holds a text this often.
+    sealed class Scripted : IDisposable
+    {
+        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        readonly UdpClient udp;
+        TcpClient peer;
+        string sent = "";
+        public readonly int Port;
+
+        public Scripted()
+        {
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, Port));
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                try { while (true) { var c = listener.AcceptTcpClient(); peer?.Close(); sent = ""; peer = c; Write("{\"event_name\":\"Open_Accepted\",\"data_type\":\"Dratelin_Net_Connection_Event\"}"); } }
+                catch (SocketException) { }
+            });
+        }
+
+        public void Write(string text)
+        {
+            peer.GetStream().Write(Encoding.UTF8.GetBytes(text));
+            Thread.Sleep(100);
+        }
+
+        public bool Read(string part, int times = 1) => Until(() =>
+        {
+            while (peer.Available > 0) { var b = new byte[peer.Available]; sent += Encoding.UTF8.GetString(b, 0, peer.GetStream().Read(b)); }
+            return sent.Split(part).Length > times;
+        });
+
+        public void Dispose() { peer?.Close(); udp.Close(); listener.Stop(); }
+    }
+
     void Register(string name, string email, string password)
     {
         Form(name, email, password);
@@ -77,6 +116,21 @@ public class LauncherTests : GameTest
         Frames(30);
         Assert.Equal("", Alert.text);
         Assert.True(Usable("RegisterButton_") && Usable("LoginButton_"));
+
+        // Two messages in one read, then one message over two reads.
+        EngineHost.Reset();
+        using var server = new Scripted();
+        Open(server.Port);
+        Assert.True(Until(() => Online));
+        server.Write("{\"event_name\":\"NRSAUTH_User_Registeration\",\"data_type\":\"Registration_Error\",\"Error\":\"The user name {ann} is taken\"}" +
+            "{\"event_name\":\"Login\",\"data_type\":\"Login_Error\",\"Error\":\"Wrong password\"}");
+        Assert.True(Says("Wrong password"));
+        Assert.True(Logged("Error : The user name {ann} is taken"));
+        server.Write("{\"event_name\":\"Login\",\"data_type\":");
+        server.Write("\"Login_Error\",\"Error\":\"Unknown user name or email\"}");
+        Assert.True(Says("Unknown user name or email"));
+        server.Dispose(); // the server goes without a word
+        Assert.True(Until(() => Get<Image>("ConnectionStatusColorSignal").color == Color.red));
     }
 
     [Fact]

@@ -18,6 +18,9 @@ namespace MelvoLor{
         byte[] incomingPacketBytesBuffer = new byte[60556];
 
         private string InComingPacketData = string.Empty;
+        private readonly StringBuilder InComing_Unread_Data = new StringBuilder(); /** Received text not yet parsed: a message may come with others in one read or over several reads*/
+        private readonly Decoder InComing_Data_Decoder = Encoding.UTF8.GetDecoder();
+        private readonly char[] incomingPacketCharsBuffer = new char[60556];
         private NetworkStream stream;
         private TcpClient client;
 
@@ -34,6 +37,7 @@ namespace MelvoLor{
 
         void FixedUpdate()
         {
+            lock (NetworkEvent_Pool_Dictionary)
             if(NetworkEvent_Pool_Dictionary.ContainsKey(prefabID) && NetworkEvent_Pool_Dictionary[prefabID].Count > 0){
                 DratelinNetEvent_TCP currentNetworkEvent = NetworkEvent_Pool_Dictionary[prefabID].Dequeue();
                     if(OnMelvoLorMessageReceived != null){
@@ -90,6 +94,7 @@ namespace MelvoLor{
                             if (client != null)
                             {
                                 isOpen = true;
+                                lock (NetworkEvent_Pool_Dictionary)
                                 if (!NetworkEvent_Pool_Dictionary.ContainsKey(prefabID))
                                     NetworkEvent_Pool_Dictionary.Add(prefabID, new Queue<DratelinNetEvent_TCP>());
 
@@ -124,9 +129,11 @@ namespace MelvoLor{
                     {
                         stream = client.GetStream();
                         int numberOfReceivedDataBytes = stream.Read(incomingPacketBytesBuffer, 0, incomingPacketBytesBuffer.Length);
-                        InComingPacketData = Encoding.UTF8.GetString(incomingPacketBytesBuffer, 0, numberOfReceivedDataBytes);
+                        if (numberOfReceivedDataBytes == 0) /** the remote host closed the stream*/
+                            Close_Dratelin_Net_TCP_Connection();
+                        InComing_Unread_Data.Append(incomingPacketCharsBuffer, 0, InComing_Data_Decoder.GetChars(incomingPacketBytesBuffer, 0, numberOfReceivedDataBytes, incomingPacketCharsBuffer, 0));
 
-                        if (InComingPacketData != string.Empty)
+                        while ((InComingPacketData = Next_Complete_Message()) != string.Empty)
                         {
                             JSONObject jsObject = new JSONObject(InComingPacketData);
                             DratelinNetEvent_TCP Received_DratelinNetEvent = new DratelinNetEvent_TCP();
@@ -170,12 +177,13 @@ namespace MelvoLor{
 
                             Received_DratelinNetEvent.RawData = InComingPacketData;
 
+                            lock (NetworkEvent_Pool_Dictionary)
                             if (NetworkEvent_Pool_Dictionary.ContainsKey(prefabID))
                                  NetworkEvent_Pool_Dictionary[prefabID].Enqueue(Received_DratelinNetEvent);
 
                         }
                     }
-                    catch (SocketException e)
+                    catch (Exception e) when (e is SocketException || e is System.IO.IOException || e is ObjectDisposedException)
                     {
                         Close_Dratelin_Net_TCP_Connection();
 
@@ -183,6 +191,27 @@ namespace MelvoLor{
                     }
                 }
             }
+        }
+
+        /** Takes the first whole JSON object off the received text, or string.Empty while none has fully arrived*/
+        string Next_Complete_Message()
+        {
+            int depth = 0;
+            bool inString = false, escaped = false;
+            for (int i = 0; i < InComing_Unread_Data.Length; i++)
+            {
+                char c = InComing_Unread_Data[i];
+                if (inString) { if (escaped) escaped = false; else if (c == '\\') escaped = true; else if (c == '"') inString = false; }
+                else if (c == '"') inString = true;
+                else if (c == '{') depth++;
+                else if (c == '}' && --depth == 0)
+                {
+                    string message = InComing_Unread_Data.ToString(0, i + 1).Trim();
+                    InComing_Unread_Data.Remove(0, i + 1);
+                    return message;
+                }
+            }
+            return string.Empty;
         }
 
         public void Send(object obj)
