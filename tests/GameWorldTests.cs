@@ -135,6 +135,8 @@ public class GameWorldTests : GameTest
         {
             if (name == "SnapShot") acks.Add(((int)e.data()["R_ANo_SNo"][0].f, (int)e.data()["R_ANo_SNo"][1].f));
         };
+        // A handler that fails on the first snapshot stops none of the later ones.
+        Dratelin_Net._Script.udpComponnet.OnMelvoLorMessageReceived += (name, e) => { if (acks.Count == 1) throw new InvalidOperationException("handler failed"); };
         var camera = user._NetworkCamera.GetComponentInChildren<Camera>();
         Assert.False(camera.enabled);
         Assert.True(Until(() => camera.enabled));

@@ -84,7 +84,7 @@ namespace MelvoLor{
             if(useLocalIp)
                 ipAddress = "127.0.0.1";
 
-			if(ipAddress == string.Empty || port.ToString() == string.Empty){
+			if(ipAddress == string.Empty || port == 0){
 				Debug.LogError("ADD the IPADDRESS OR PORT");
 				enabled = false;
 				return;
@@ -105,21 +105,22 @@ namespace MelvoLor{
 			tcpComponent.Send(packetClass);
 		}
         public async Task setInterval_For_Broadcasting_Packets_Locally(){
-            try{
-                while(Connected)
-                {
+            while(Connected)
+            {
+                try{
+                    lock (udpComponnet.NetworkEvent_Pool_Dictionary)
                     if(udpComponnet.NetworkEvent_Pool_Dictionary.ContainsKey(udpComponnet.prefabID) && udpComponnet.NetworkEvent_Pool_Dictionary[udpComponnet.prefabID].Count > 0)
                     {
 						DratelinNetEvent_UDP currentNetworkEvent = udpComponnet.NetworkEvent_Pool_Dictionary[udpComponnet.prefabID].Dequeue();
 						udpComponnet.Emit_Recieved_Udp_Packet(currentNetworkEvent.event_name, currentNetworkEvent);
                     }
-                    await Task.Delay(tickRate);
-                    
+                }catch(Exception e){
+                    Debug.LogError(e.Message);
+                    await Task.Yield();
                 }
-            }catch(Exception e){
-                Debug.LogError(e.Message);
-                await Task.Yield();
-            }   
+                await Task.Delay(tickRate);
+                
+            }
             await Task.Yield();
         }
         void OnApplicationQuit()

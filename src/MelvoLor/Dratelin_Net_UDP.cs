@@ -19,6 +19,7 @@ namespace MelvoLor
         private UdpClient udp;
         void Start(){
             prefabID = GetInstanceID();
+            lock (NetworkEvent_Pool_Dictionary)
             if(!NetworkEvent_Pool_Dictionary.ContainsKey(prefabID))
 					NetworkEvent_Pool_Dictionary.Add(prefabID, new Queue<DratelinNetEvent_UDP>());
         } 
@@ -50,7 +51,7 @@ namespace MelvoLor
                     while (isStreaming == true)
                     {
                         byte[] answer = udp.Receive(ref endPoint);
-                        InComingPacketData = Encoding.ASCII.GetString(answer);
+                        InComingPacketData = Encoding.UTF8.GetString(answer);
 
                         if (InComingPacketData != string.Empty)
                         {
@@ -84,6 +85,7 @@ namespace MelvoLor
 
 							Received_DratelinNetEvent.RawData = InComingPacketData;
 
+							lock (NetworkEvent_Pool_Dictionary)
 							if (NetworkEvent_Pool_Dictionary.ContainsKey(prefabID))
 								NetworkEvent_Pool_Dictionary[prefabID].Enqueue(Received_DratelinNetEvent);
 							else{
@@ -100,8 +102,7 @@ namespace MelvoLor
                 }
                 catch (SocketException)
 				{
-                    isStreaming = false;
-					if (Address == string.Empty || port.ToString() == string.Empty)
+					if (Address == string.Empty || port == 0)
 					{
 						
 
@@ -110,9 +111,11 @@ namespace MelvoLor
 					}
 					if (isStreaming == true)
 							Debug.LogError("UDP HOST DISCONNECTED");
+                    isStreaming = false;
                 }finally
 				{
                     isStreaming = false;
+                    udp?.Close();
                 }
 		}
 
@@ -138,6 +141,7 @@ namespace MelvoLor
 		void OnApplicationQuit()
 		{
 			isStreaming = false;
+			udp?.Close();
 		}
 	}
 
