@@ -284,6 +284,47 @@ public class LauncherTests : GameTest
         Assert.Equal("Walk forward, left, back and right.", task.textLines);
         Assert.Equal("WASD", string.Concat(task.keyCode_listener.taskActionKeys.Select(k => k.keyToBePressed)));
         Assert.True(Logged("Deva ALREADY EXISTS"));
+
+        // An update of two NPCs, both replies in one read: each goes to its own NPC, a new quest joins the one Deva has,
+        // and the next run loads both NPCs again, so the known quest takes its task.
+        using var server = new Scripted();
+        EngineHost.Quit();
+        EngineHost.Reset();
+        Open(server.Port);
+        Assert.True(Until(() => Online));
+        string Doc(string id) => $"{{\"event_name\":\"NPC_Data_Callback\",\"data_type\":\"Quests\",\"_id\":\"{id}\",\"title\":\"Quest {id}\",\"lore\":\"\",\"summary\":\"\"," +
+            "\"task\":[{\"taskType\":\"press_key\",\"textLine\":\"Jump.\",\"actions\":[{\"press\":\"Space\"}]}]}";
+        void Update()
+        {
+            Type("loginUserPassword_InputField", "secret1");
+            Click("LoginButton_");
+            Assert.True(server.Read("\"Login\""));
+            server.Write("{\"event_name\":\"Login\",\"data_type\":\"Login_Success\",\"result\":\"Welcome back ann\",\"_id\":\"a1\",\"Pub_ID\":\"p1\",\"ZNo\":1,\"SNo\":1}");
+            Assert.True(server.Read("compareGameVersion"));
+            server.Write("{\"event_name\":\"GameClient_GameBook_Callback\",\"data_type\":\"compareGameVersion\",\"meta_data\":{\"updateType\":\"major\",\"version\":\"1.0.0\"},\"update\":{\"NPC_IDs\":[\"Deva\",\"Bard\"]}}");
+            Assert.True(server.Read("GetNpcDocument", 2));
+            server.Write(Doc("1.2") + Doc("2.1"));
+        }
+        Update();
+        world = Launcher_Update_Manager._Script.gameWorld_Dictionaries;
+        string Quests(string npc) => world.GameWorld_NPCEntities_Dictionary.TryGetValue(npc, out var e) ? string.Join(" ", e.IdentityData.Quests.Select(q => q.Chapter + "." + q.Page)) : "";
+        Assert.True(Until(() => Quests("Deva") == "1.1 1.2" && Quests("Bard") == "2.1"));
+
+        Restart();
+        Update();
+        world = Launcher_Update_Manager._Script.gameWorld_Dictionaries;
+        Assert.True(Until(() => Quests("Bard") == "2.1" && world.GameWorld_NPCEntities_Dictionary["Bard"].IdentityData.Quests[0].task?.Count == 1));
+        Assert.Equal("1.1 1.2", Quests("Deva"));
+        Assert.True(Logged("Bard ALREADY EXISTS"));
+
+        // A run without the network object saves on quit too.
+        EngineHost.Reset();
+        Dratelin_Net._Script = null;
+        var alone = new GameObject("Launcher_Update_Manager").AddComponent<Launcher_Update_Manager>();
+        alone.gameWorld_Dictionaries = ScriptableObject.CreateInstance<GameWorld_Dictionaries>();
+        alone.gameWorld_Dictionaries.name = "Alone";
+        EngineHost.Quit();
+        Assert.True(PlayerPrefs.HasKey("Alone"));
     }
 
     [Fact]

@@ -103,7 +103,7 @@ namespace IxvaVo
                     {
                         case ("USER"):
                             print("Loading_Saved_Data for user");
-                            return;
+                            break;
                         case ("NPC"):
                             if (gameWorld_Dictionaries.GameWorld_NPCEntities_Dictionary != null)
                             {
@@ -113,7 +113,7 @@ namespace IxvaVo
                                 }
                                 gameWorld_Dictionaries.GameWorld_NPCEntities_Dictionary.Add(entity.IdentityData.ID, entity);
                             }
-                            return;
+                            break;
 
 
                     }
@@ -181,8 +181,11 @@ namespace IxvaVo
 
         private void OnApplicationQuit()
         {
-            npc_Update_Installer.UnSubscribe();
-            Dratelin_Net._Script.tcpComponent.OnMelvoLorMessageReceived -= Tcp_Callback_Listener;
+            if (Dratelin_Net._Script != null)
+            {
+                npc_Update_Installer.UnSubscribe();
+                Dratelin_Net._Script.tcpComponent.OnMelvoLorMessageReceived -= Tcp_Callback_Listener;
+            }
             Save_Game_Data();
         }
     }

@@ -45,6 +45,10 @@ namespace IxvaVo
         /// </summary>
 
         public bool isInstalling_Updating;
+        /// NPC IDs in the order their requests went out, as the replies come back in that order
+        private Queue<string> requested_NPC_IDs;
+        /// the one delegate subscribed, so that UnSubscribe removes it
+        private Action<string, DratelinNetEvent_TCP> tcp_Callback_Listener;
 
         /// <summary>
         /// Main Function
@@ -52,7 +56,9 @@ namespace IxvaVo
 
         public void Set_Default_Values()
         {
-            Dratelin_Net._Script.tcpComponent.OnMelvoLorMessageReceived += TCP_Callback_Listener;
+            requested_NPC_IDs = new Queue<string>();
+            tcp_Callback_Listener = TCP_Callback_Listener;
+            Dratelin_Net._Script.tcpComponent.OnMelvoLorMessageReceived += tcp_Callback_Listener;
         }
 
         public IEnumerator Request_And_Install_NPC_Updates(DratelinNetEvent_TCP e)
@@ -103,6 +109,7 @@ namespace IxvaVo
 
                     /// Request Data
                     Launcher_Update_Manager._Script.Write(string.Format(" REQUESTING QUEST UPDATES For " + NPC.IdentityData.ID));
+                    requested_NPC_IDs.Enqueue(NPC.IdentityData.ID);
                     Dratelin_Net._Script.Emit(_request);
 
                 }
@@ -114,6 +121,10 @@ namespace IxvaVo
         {
             if(event_name == "NPC_Data_Callback")
             {
+                /// the reply is for the NPC requested first of those not answered yet
+                if (requested_NPC_IDs.Count > 0)
+                    Launcher_Update_Manager._Script.currentUpdate_Target_ID = requested_NPC_IDs.Dequeue();
+                questExists = false;
                 if (Launcher_Update_Manager._Script.gameWorld_Dictionaries.GameWorld_NPCEntities_Dictionary.ContainsKey(
                     Launcher_Update_Manager._Script.currentUpdate_Target_ID) == false)
                 {
@@ -185,8 +196,7 @@ namespace IxvaVo
                 }
 
                 /// Update 
-                if (Launcher_Update_Manager._Script.gameWorld_Dictionaries.GameWorld_NPCEntities_Dictionary[
-                    Launcher_Update_Manager._Script.currentUpdate_Target_ID].IdentityData.Quests.Count == 0)
+                if (questExists == false)
                 {
                     Quest q = new Quest
                     {
@@ -217,7 +227,7 @@ namespace IxvaVo
         public void UnSubscribe()
         {
             /// Regester Server Callback
-            Dratelin_Net._Script.tcpComponent.OnMelvoLorMessageReceived -= TCP_Callback_Listener;
+            Dratelin_Net._Script.tcpComponent.OnMelvoLorMessageReceived -= tcp_Callback_Listener;
         }
     }
         
