@@ -160,7 +160,7 @@ public static class Commands
             if (ty.Assembly == Game) parts.Add(Fields(c));
             else
             {
-                foreach (var n in new[] { "text", "contentType", "color", "interactable", "value", "isOn", "enabled", "speed", "alpha", "fillAmount" })
+                foreach (var n in new[] { "text", "contentType", "label", "color", "interactable", "value", "isOn", "enabled", "speed", "alpha", "fillAmount" })
                 {
                     var p = ty.GetProperty(n, BindingFlags.Public | BindingFlags.Instance);
                     if (p != null && !(n == "enabled" && c is Behaviour)) parts.Add(n + "=" + Fmt(p.GetValue(c)));

@@ -394,8 +394,11 @@ public class LauncherTests : GameTest
     {
         Open();
         Assert.Equal(InputField.ContentType.Password, Get<InputField>("loginUserPassword_InputField").contentType);
+        Type("loginUserPassword_InputField", "secret1");
+        Assert.Equal("*******", Get<InputField>("loginUserPassword_InputField").label);
         Click("ShowPasswordInputFieldContent");
         Assert.Equal(InputField.ContentType.Standard, Get<InputField>("loginUserPassword_InputField").contentType);
+        Assert.Equal("secret1", Get<InputField>("loginUserPassword_InputField").label);
         Assert.Contains("| Legal Terms: https://media.wizards.com/2016/downloads/DND/SRD-OGL_V5.1.pdf |", Get<Text>("UserTerms").text);
     }
 

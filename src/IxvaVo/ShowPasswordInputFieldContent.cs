@@ -18,6 +18,7 @@ namespace IxvaVo
 		public void OnClick_showPassword()
 		{
 			passwordInputField.contentType = InputField.ContentType.Standard;
+			passwordInputField.ForceLabelUpdate();
 		}
 	}
 }

@@ -96,13 +96,18 @@ namespace UnityEngine.UI
     public abstract class TextInputField : Selectable
     {
         [SerializeField] string m_Text = "";
-        public string text { get => m_Text; set => m_Text = value ?? ""; }
+        public string text { get => m_Text; set { m_Text = value ?? ""; ForceLabelUpdate(); } }
+        public virtual void ForceLabelUpdate() { }
     }
 
     public class InputField : TextInputField
     {
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
         public ContentType contentType { get; set; }
+        // What the label shows: the text, masked for Password. As in the engine, setting the text or ForceLabelUpdate
+        // refreshes it; a new contentType alone does not.
+        public string label { get; private set; } = "";
+        public override void ForceLabelUpdate() => label = contentType == ContentType.Password ? new string('*', text.Length) : text;
     }
 
     // What both dropdowns (this package's and TMPro's) hold: the options and the chosen one.
