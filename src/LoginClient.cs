@@ -605,6 +605,7 @@ public class LoginClient : MonoBehaviour
         }
         else if(inAccoutEmailVerificationMenu && amountOfTimeClicked_ReturnButton_ > 0)
         {
+            amountOfTimeClicked_ReturnButton_ = 0;
             inPasswordResetFormMenu = false;
             inAccoutEmailVerificationMenu = false;
             loginErrorAlert.text = " "; 
@@ -642,7 +643,7 @@ public class LoginClient : MonoBehaviour
          //If after the warning player clicks return again yeah we do this method
         else if (inPasswordResetFormMenu && amountOfTimeClicked_ReturnButton_ > 0)
         {
-           
+            amountOfTimeClicked_ReturnButton_ = 0;
             inPasswordResetFormMenu = false;
             inAccoutEmailVerificationMenu = false;
             loginErrorAlert.text = " "; 
