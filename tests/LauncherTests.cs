@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using IxvaVo;
 using IxvaVo.GameContent;
 using MelvoLor;
@@ -45,6 +47,43 @@ public class LauncherTests : GameTest
 
     bool Says(string text) => Until(() => Alert.text == text);
 
+    // A server played by the test on a free port: Open_Accepted to each client (UDP bound too, unanswered), then the
+    // messages the test writes, as the stream brings them; Read waits until what the client sent holds a text this often.
+    sealed class Scripted : IDisposable
+    {
+        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        readonly UdpClient udp;
+        TcpClient peer;
+        string sent = "";
+        public readonly int Port;
+
+        public Scripted()
+        {
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, Port));
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                try { while (true) { var c = listener.AcceptTcpClient(); peer?.Close(); sent = ""; peer = c; Write("{\"event_name\":\"Open_Accepted\",\"data_type\":\"Dratelin_Net_Connection_Event\"}"); } }
+                catch (SocketException) { }
+            });
+        }
+
+        public void Write(string text)
+        {
+            peer.GetStream().Write(Encoding.UTF8.GetBytes(text));
+            Thread.Sleep(100);
+        }
+
+        public bool Read(string part, int times = 1) => Until(() =>
+        {
+            while (peer.Available > 0) { var b = new byte[peer.Available]; sent += Encoding.UTF8.GetString(b, 0, peer.GetStream().Read(b)); }
+            return sent.Split(part).Length > times;
+        });
+
+        public void Dispose() { peer?.Close(); udp.Close(); listener.Stop(); }
+    }
+
     void Register(string name, string email, string password)
     {
         Form(name, email, password);
@@ -77,6 +116,21 @@ public class LauncherTests : GameTest
         Frames(30);
         Assert.Equal("", Alert.text);
         Assert.True(Usable("RegisterButton_") && Usable("LoginButton_"));
+
+        // Two messages in one read, then one message over two reads.
+        EngineHost.Reset();
+        using var server = new Scripted();
+        Open(server.Port);
+        Assert.True(Until(() => Online));
+        server.Write("{\"event_name\":\"NRSAUTH_User_Registeration\",\"data_type\":\"Registration_Error\",\"Error\":\"The user name {ann} is taken\"}" +
+            "{\"event_name\":\"Login\",\"data_type\":\"Login_Error\",\"Error\":\"Wrong password\"}");
+        Assert.True(Says("Wrong password"));
+        Assert.True(Logged("Error : The user name {ann} is taken"));
+        server.Write("{\"event_name\":\"Login\",\"data_type\":");
+        server.Write("\"Login_Error\",\"Error\":\"Unknown user name or email\"}");
+        Assert.True(Says("Unknown user name or email"));
+        server.Dispose(); // the server goes without a word
+        Assert.True(Until(() => Get<Image>("ConnectionStatusColorSignal").color == Color.red));
     }
 
     [Fact]
@@ -230,6 +284,47 @@ public class LauncherTests : GameTest
         Assert.Equal("Walk forward, left, back and right.", task.textLines);
         Assert.Equal("WASD", string.Concat(task.keyCode_listener.taskActionKeys.Select(k => k.keyToBePressed)));
         Assert.True(Logged("Deva ALREADY EXISTS"));
+
+        // An update of two NPCs, both replies in one read: each goes to its own NPC, a new quest joins the one Deva has,
+        // and the next run loads both NPCs again, so the known quest takes its task.
+        using var server = new Scripted();
+        EngineHost.Quit();
+        EngineHost.Reset();
+        Open(server.Port);
+        Assert.True(Until(() => Online));
+        string Doc(string id) => $"{{\"event_name\":\"NPC_Data_Callback\",\"data_type\":\"Quests\",\"_id\":\"{id}\",\"title\":\"Quest {id}\",\"lore\":\"\",\"summary\":\"\"," +
+            "\"task\":[{\"taskType\":\"press_key\",\"textLine\":\"Jump.\",\"actions\":[{\"press\":\"Space\"}]}]}";
+        void Update()
+        {
+            Type("loginUserPassword_InputField", "secret1");
+            Click("LoginButton_");
+            Assert.True(server.Read("\"Login\""));
+            server.Write("{\"event_name\":\"Login\",\"data_type\":\"Login_Success\",\"result\":\"Welcome back ann\",\"_id\":\"a1\",\"Pub_ID\":\"p1\",\"ZNo\":1,\"SNo\":1}");
+            Assert.True(server.Read("compareGameVersion"));
+            server.Write("{\"event_name\":\"GameClient_GameBook_Callback\",\"data_type\":\"compareGameVersion\",\"meta_data\":{\"updateType\":\"major\",\"version\":\"1.0.0\"},\"update\":{\"NPC_IDs\":[\"Deva\",\"Bard\"]}}");
+            Assert.True(server.Read("GetNpcDocument", 2));
+            server.Write(Doc("1.2") + Doc("2.1"));
+        }
+        Update();
+        world = Launcher_Update_Manager._Script.gameWorld_Dictionaries;
+        string Quests(string npc) => world.GameWorld_NPCEntities_Dictionary.TryGetValue(npc, out var e) ? string.Join(" ", e.IdentityData.Quests.Select(q => q.Chapter + "." + q.Page)) : "";
+        Assert.True(Until(() => Quests("Deva") == "1.1 1.2" && Quests("Bard") == "2.1"));
+
+        Restart();
+        Update();
+        world = Launcher_Update_Manager._Script.gameWorld_Dictionaries;
+        Assert.True(Until(() => Quests("Bard") == "2.1" && world.GameWorld_NPCEntities_Dictionary["Bard"].IdentityData.Quests[0].task?.Count == 1));
+        Assert.Equal("1.1 1.2", Quests("Deva"));
+        Assert.True(Logged("Bard ALREADY EXISTS"));
+
+        // A run without the network object saves on quit too.
+        EngineHost.Reset();
+        Dratelin_Net._Script = null;
+        var alone = new GameObject("Launcher_Update_Manager").AddComponent<Launcher_Update_Manager>();
+        alone.gameWorld_Dictionaries = ScriptableObject.CreateInstance<GameWorld_Dictionaries>();
+        alone.gameWorld_Dictionaries.name = "Alone";
+        EngineHost.Quit();
+        Assert.True(PlayerPrefs.HasKey("Alone"));
     }
 
     [Fact]
@@ -299,8 +394,11 @@ public class LauncherTests : GameTest
     {
         Open();
         Assert.Equal(InputField.ContentType.Password, Get<InputField>("loginUserPassword_InputField").contentType);
+        Type("loginUserPassword_InputField", "secret1");
+        Assert.Equal("*******", Get<InputField>("loginUserPassword_InputField").label);
         Click("ShowPasswordInputFieldContent");
         Assert.Equal(InputField.ContentType.Standard, Get<InputField>("loginUserPassword_InputField").contentType);
+        Assert.Equal("secret1", Get<InputField>("loginUserPassword_InputField").label);
         Assert.Contains("| Legal Terms: https://media.wizards.com/2016/downloads/DND/SRD-OGL_V5.1.pdf |", Get<Text>("UserTerms").text);
     }
 
