@@ -159,22 +159,44 @@ public class GameWorldTests : GameTest
     }
 
     [Fact]
-    public void OnlineSnapshots_DuplicateIsLoggedAsDuplicateAndMissing_ThenUnacknowledgedFramesFallBackOffline()
+    public void OnlineSnapshots_DuplicateIsLoggedAsDuplicateAndMissing_LaterOnesAreStillHandled_ALostOneFallsBackOffline()
     {
         var user = OnlineGame("Tester");
-        bool doubled = false;
+        bool doubled = false, lose = false, lost = false;
         var udp = Dratelin_Net._Script.udpComponnet;
+        var received = user._Network_Manager.Network_UDP_Packets_Recieved_Events;
         udp.OnMelvoLorMessageReceived += (name, e) =>
         {
+            if (name != "SnapShot" || e.data()["NSFNo"].f < 3 || e.data()["NSFNo"].f > 9) return;
             // The same datagram arrives twice, once the frame numbers are synced and before they wrap.
-            if (name != "SnapShot" || doubled || e.data()["NSFNo"].f < 3 || e.data()["NSFNo"].f > 9) return;
-            doubled = true;
-            udp.Emit_Recieved_Udp_Packet(name, e);
+            if (!doubled) { doubled = true; udp.Emit_Recieved_Udp_Packet(name, e); }
+            // Later one datagram is lost: taken out of the queue that the user's listener has just put it in.
+            else if (lose && !lost)
+            {
+                lost = true;
+                var kept = received.Where(r => r != e).ToList();
+                received.Clear();
+                kept.ForEach(received.Enqueue);
+            }
         };
         Assert.True(Until(() => doubled));
         Assert.True(Until(() => LogView().Any(l => l.EndsWith("==>is Duplicate"))));
         Assert.True(Until(() => LogView().Contains("The recently recieved UDP Network Server SnapShot Packet will be dropped since it is a duplicate")));
         Assert.True(Until(() => LogView().Any(l => l.EndsWith("==> is Missing_and is being requested"))));
+
+        // The snapshots after the duplicate are still handled: another user is spawned and moved, and the game stays online.
+        var (tcp, other, id) = OtherClient("Other");
+        using var closeTcp = tcp;
+        using var closeUdp = other;
+        Send(other, $"{{\"event_name\":\"GlobalUserInput\",\"_id\":\"{id}\",\"AckNo\":1,\"SeqNo\":0,\"PkgSz\":1,\"pos\":[2,0.02,-3],\"rot\":[0,90,0]}}");
+        GameObject newPlayer = null;
+        Assert.True(Until(() => (newPlayer = Obj("Global_User: NewPlayer")) != null && newPlayer.transform.position == new Vector3(2, 0.02f, -3)));
+        Assert.True(!GameWorld._Script.isOffline && user.isDeviceUser);
+        Assert.DoesNotContain(LogView(), l => l.StartsWith("Please Disconnect"));
+
+        // A lost snapshot is never requested again: its input frame stays unacknowledged and the game falls back offline.
+        lose = true;
+        Assert.True(Until(() => lost));
         Assert.True(Until(() => LogView().Any(l => Regex.IsMatch(l, "^Please Disconnect User: The AckNo:\\d+ Has been awaited and Resent11 times$")), 30));
         Assert.True(GameWorld._Script.isOffline && !user.isDeviceUser);
     }

@@ -300,7 +300,7 @@ namespace IxvaVo
                                     inComing_UDP_PacketContainer.MissingPacket_ID_Number += inComing_UDP_PacketContainer.expectedFrameNo;
                                     thisGlobalUser.Write(inComing_UDP_PacketContainer.MissingPacket_ID_Number + "==> is Missing_and is being requested");
 
-                                    return;
+                                    continue;
                                 }
                                 else
                                 {
