@@ -143,6 +143,17 @@ public class GameWorldTests : GameTest
         Assert.True(Until(() => acks.Count >= 12));
         Assert.Equal(new[] { (1, 0), (1, 1), (1, 2), (1, 3), (2, 0), (2, 1), (2, 2), (2, 3), (3, 0), (3, 1), (3, 2), (3, 3) }, acks.Take(12));
         Assert.Contains("new udp snapshot received-gameworld-connection-sync", LogView());
+        // Every input step is sent, four to a frame in the order taken, also those taken while the front frame waits for its tick.
+        var steps = new List<Dratelin_Net_Input_Sequence_Renderer>();
+        Assert.True(Until(() =>
+        {
+            var last = GameWorld._Script.dratelin_Net_Input_Sequence_Renderer;
+            if (steps.Count == 0 || steps[^1] != last) steps.Add(last);
+            return steps.Count == 24;
+        }));
+        Assert.True(Until(() => steps.All(s => s.AckNo > 0), 30));
+        var sent = steps.Select(s => (int)((s.AckNo - 1) * 4 + s.SeqNo)).ToList();
+        Assert.All(sent.Zip(sent.Skip(1)), p => Assert.Equal((p.First + 1) % 44, p.Second));
 
         var (tcp, udp, id) = OtherClient("Other");
         using var closeTcp = tcp;

@@ -386,10 +386,10 @@ namespace IxvaVo
                         {
                             if (DeviceInputUdpSendQueueClass.Frame_Input_Sequence_Renderers.Count < 4)
                             {
-                                DeviceUser_Input_Udp_Send_Queue.Peek().Frame_Input_Sequence_Renderers.Enqueue(packetClass);
+                                DeviceInputUdpSendQueueClass.Frame_Input_Sequence_Renderers.Enqueue(packetClass);
                                 IsStored = true;
                             }
-                            else { break; }
+                            else { continue; }
                         }
                     }
                 }
