@@ -143,6 +143,7 @@ public class GameWorldTests : GameTest
         Assert.True(Until(() => acks.Count >= 12));
         Assert.Equal(new[] { (1, 0), (1, 1), (1, 2), (1, 3), (2, 0), (2, 1), (2, 2), (2, 3), (3, 0), (3, 1), (3, 2), (3, 3) }, acks.Take(12));
         Assert.Contains("new udp snapshot received-gameworld-connection-sync", LogView());
+        Assert.True(user._Network_Manager.IsNetCodeFrameSynced); // the loops work on the user's own manager, not on copies
         // Every input step is sent, four to a frame in the order taken, also those taken while the front frame waits for its tick.
         var steps = new List<Dratelin_Net_Input_Sequence_Renderer>();
         Assert.True(Until(() =>
@@ -209,7 +210,7 @@ public class GameWorldTests : GameTest
         lose = true;
         Assert.True(Until(() => lost));
         Assert.True(Until(() => LogView().Any(l => Regex.IsMatch(l, "^Please Disconnect User: The AckNo:\\d+ Has been awaited and Resent11 times$")), 30));
-        Assert.True(GameWorld._Script.isOffline && !user.isDeviceUser);
+        Assert.True(GameWorld._Script.isOffline && !user.isDeviceUser && !user._Network_Manager.IsNetCodeFrameSynced);
     }
 
     [Fact]

@@ -46,7 +46,7 @@ namespace IxvaVo
         }
     }
     [System.Serializable]
-    public struct DratelinNet_GameClient_IO_Manager
+    public class DratelinNet_GameClient_IO_Manager
     {
         /** Netwrok IO **/
         GlobalUser thisGlobalUser;
@@ -94,8 +94,8 @@ namespace IxvaVo
 
 
 
-        public bool Connected { readonly get { return connected; } set { connected = value; } }
-        public bool IsNetCodeFrameSynced { readonly get { return isNetCodeFrameSynced; } set { isNetCodeFrameSynced = value; } }
+        public bool Connected { get { return connected; } set { connected = value; } }
+        public bool IsNetCodeFrameSynced { get { return isNetCodeFrameSynced; } set { isNetCodeFrameSynced = value; } }
 
 
 
