@@ -343,6 +343,18 @@ public class ComponentTests : GameTest
     }
 
     [Fact]
+    public void AiAgroManager_KeepsTheRegisteredOneWhenReEnabled_AndADuplicateDestroysItself()
+    {
+        var manager = Go("agroManager").AddComponent<AiAgroManager>();
+        manager.enabled = false;
+        manager.enabled = true;
+        var second = Go("agroManager2").AddComponent<AiAgroManager>();
+        Frames(1);
+        Assert.Same(manager, AiAgroManager.ManagerScript);
+        Assert.True(manager != null && second == null);
+    }
+
+    [Fact]
     public void CharacterMesh_ScalesTheAnimatorsLeftFootBone()
     {
         var user = Go("user").AddComponent<GlobalUser>();

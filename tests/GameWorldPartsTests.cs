@@ -225,6 +225,14 @@ public class GameWorldPartsTests : GameTest
         Assert.NotNull(ai.GetComponent<AiPatrolAgent>());
         Frames(1);
         Assert.False(ai.GetComponent<AiPathFinder>().navAgent.enabled);
+
+        // The scene's container stays registered when re-enabled; a second one destroys itself.
+        var container = NodeContainer._Script;
+        container.enabled = false;
+        container.enabled = true;
+        var second = new GameObject("NodeContainer2").AddComponent<NodeContainer>();
+        Frames(1);
+        Assert.True(NodeContainer._Script == container && container != null && second == null);
     }
 
     [Fact]

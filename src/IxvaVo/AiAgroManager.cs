@@ -16,9 +16,9 @@ namespace IxvaVo
             {
                 ManagerScript = this;
             }
-            else
+            else if (ManagerScript != this)
             {
-                Destroy(ManagerScript);
+                Destroy(this);
             }
         }
 
