@@ -46,10 +46,8 @@ namespace IxvaVo
             }
             thisNetworkCamera.transform.position = pivot_Lerp_Position._Update_Lerper(thisNetworkCamera.transform.position, cameraLook_targetPosition,0.01f);
 
-            // Compares distances from the world origin, not the gap between the two points. A
-            // camera at (0,0,5) has magnitude 5 and a target at (0,1,5) about 5.1, so the
-            // difference is negative and mouse input is taken.
-            if (thisNetworkCamera.transform.position.magnitude - cameraLook_targetPosition.magnitude <= 0)
+            // Mouse input is taken once the camera has caught up with the target point.
+            if (thisNetworkCamera.transform.position == cameraLook_targetPosition)
             {
                 xInput += thisNetworkCamera.thisGlobalUser.device_User_KeyBoard_Mouse_Input.MouseInput.x * thisNetworkCamera.thisGlobalUser.device_User_KeyBoard_Mouse_Input.Mouse_Input_Sensitivity.x;
                 yInput += thisNetworkCamera.thisGlobalUser.device_User_KeyBoard_Mouse_Input.MouseInput.y * thisNetworkCamera.thisGlobalUser.device_User_KeyBoard_Mouse_Input.Mouse_Input_Sensitivity.y;
