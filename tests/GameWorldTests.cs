@@ -69,10 +69,15 @@ public class GameWorldTests : GameTest
     public void OfflineStart_SpawnsThePlayerAtTheSpawnPoint_EnablesItsCamera_AndRunsTheLoadingScreen()
     {
         GameScene.Build(false);
+        Obj("spawnPoint").transform.eulerAngles = new Vector3(0, 90, 0);
         Frames(1);
         var user = Obj(Player).GetComponent<GlobalUser>();
         Vector3 spawn = Obj("spawnPoint").transform.position;
         Assert.Equal(new Vector2(spawn.x, spawn.z), new Vector2(user.transform.position.x, user.transform.position.z));
+        Assert.Equal(90, user.transform.eulerAngles.y, 2); // facing as the spawn point does
+        // Spawning an ID that is already in the world leaves no second user object behind.
+        GameWorld._Script.spawnManager.User_Spawner.Spawn("Again", GameWorld._Script.DeviceUser_PublicID, new Vector3Template(), new Vector3Template());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<GlobalUser>());
         Assert.True(user.isDeviceUser && !user.isConnected && GameWorld._Script.isOffline);
         Assert.True(user._NetworkCamera.GetComponentInChildren<Camera>().enabled);
         var splash = Get<Image>("splashImage");
@@ -286,6 +291,13 @@ public class GameWorldTests : GameTest
         Assert.Equal(new Vector3(0, 30, 0), cam.transform.eulerAngles);
         Mouse(0, 200);
         Assert.Equal(340, cam.transform.eulerAngles.x, 3);
+        // Caught up with a player moved in toward the world origin from far out, the camera takes the mouse input.
+        cam.transform.position = new Vector3(0, 1.02f, -11.026f);
+        user.transform.position = new Vector3(0, 0.02f, -0.031f);
+        user.device_User_KeyBoard_Mouse_Input.MouseInput = new Vector2(10, 0);
+        float yaw = cam._CharacterController_Camera_Pivot.xInput;
+        cam._CharacterController_Camera_Pivot._Update_Transform();
+        Assert.True(cam._CharacterController_Camera_Pivot.xInput > yaw);
 
         // Looking up 50 degrees (the clamp), the floor lies behind the camera: it is pulled in to the minimum distance.
         Mouse(0, 5000);

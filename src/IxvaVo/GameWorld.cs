@@ -174,9 +174,9 @@ namespace IxvaVo
 
                                 Vector3Template rotation = new Vector3Template
                                 {
-                                    x = spawnManager.User_Spawner.spawnPoint.rotation.x,
-                                    y = spawnManager.User_Spawner.spawnPoint.rotation.y,
-                                    z = spawnManager.User_Spawner.spawnPoint.rotation.z
+                                    x = spawnManager.User_Spawner.spawnPoint.eulerAngles.x,
+                                    y = spawnManager.User_Spawner.spawnPoint.eulerAngles.y,
+                                    z = spawnManager.User_Spawner.spawnPoint.eulerAngles.z
                                 };
                                 spawnManager.User_Spawner.Spawn("NewPlayer", PublicID, position, rotation);
                             }

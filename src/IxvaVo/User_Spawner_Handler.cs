@@ -20,9 +20,9 @@ namespace IxvaVo {
                     };
 
                     Vector3Template rotation = new Vector3Template {
-                        x = spawnPoint.rotation.x,
-                        y = spawnPoint.rotation.y,
-                        z = spawnPoint.rotation.z
+                        x = spawnPoint.eulerAngles.x,
+                        y = spawnPoint.eulerAngles.y,
+                        z = spawnPoint.eulerAngles.z
                     };
                     if (GameWorld._Script.isOffline) {
                         Spawn("Offline_Player", GameWorld._Script.DeviceUser_PublicID, position, rotation);
@@ -40,11 +40,11 @@ namespace IxvaVo {
             }
         }
         public void Spawn (string Name, string ID, Vector3Template position, Vector3Template rotation) {
-            GameObject _copyGameObject = Object.Instantiate(GameWorld._Script.spawnManager.GameObjectsDataBaseTemplate.globalUserPrefab);
             if (GameWorld._Script == null || GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary.ContainsKey(ID) == true)
             {
                 return;
             }
+            GameObject _copyGameObject = Object.Instantiate(GameWorld._Script.spawnManager.GameObjectsDataBaseTemplate.globalUserPrefab);
 
             if (GameWorld._Script.spawnManager.GameObjectsDataBaseTemplate.globalUserPrefab == null)
             {
