@@ -91,6 +91,17 @@ public class GameWorldTests : GameTest
         Assert.True(splash.canvasRenderer.GetAlpha() < 1);
         Assert.Contains("Loading Complete", LogView());
         Assert.Contains("Application State [Offline]", LogView());
+
+        // A user object without one of the class components is still initialized and spawned.
+        EngineHost.Reset();
+        GameScene.Build(false);
+        var world = GameWorld._Script.gameObject;
+        world.SetActive(false);
+        UnityEngine.Object.Destroy(GameWorld._Script.spawnManager.GameObjectsDataBaseTemplate.globalUserPrefab.GetComponent<Ranger_Class>());
+        Frames(1);
+        world.SetActive(true);
+        Frames(1);
+        Assert.True(Obj(Player).GetComponent<GlobalUser>().isSpawn_Completed);
     }
 
     [Fact]
