@@ -184,6 +184,11 @@ public class GameWorldTests : GameTest
         Assert.True(Math.Abs(newPlayer.transform.eulerAngles.y - 90) < 0.01f && !newPlayer.GetComponent<GlobalUser>().isDeviceUser);
         Move(2, 4, -1, 180);
         Assert.True(Until(() => newPlayer.transform.position == new Vector3(4, 0.02f, -1)));
+        // A camera set up for the other user stays still and throws nothing.
+        var otherCamera = UnityEngine.Object.Instantiate(GameWorld._Script.spawnManager.GameObjectsDataBaseTemplate.NetworkCamera).GetComponentInChildren<NetworkCamera>();
+        otherCamera.Set_Default_Values(newPlayer.GetComponent<GlobalUser>());
+        Frames(3);
+        Assert.False(Logged("NetworkCamera.Update"));
     }
 
     [Fact]

@@ -30,7 +30,7 @@ namespace IxvaVo
         {
             thisGlobalUser = globalPlayer;
             // The helpers are built only offline, with no login client, or for this device's own
-            // user; for other users they stay at their defaults.
+            // user; for other users they stay at their defaults and the camera stays still.
             if (LoginClient._Script == null || globalPlayer.isDeviceUser)
             {
                 _User_CharacterController_Camera_View_Collider = GetComponentInChildren<User_CharacterController_Camera_View_Collider>();
@@ -41,10 +41,9 @@ namespace IxvaVo
                 _CharacterController_Camera_Pivot.thisNetworkCamera = this;
                 _User_CharacterController_Locked_Orbit_Camera = new User_CharacterController_Locked_Orbit_Camera();
                 _User_CharacterController_Locked_Orbit_Camera.Set_Default_Values(this);
-
+                // Update and LateUpdate do nothing until this flag is set.
+                isInitialized = true;
             }
-            // Update and LateUpdate do nothing until this flag is set.
-            isInitialized = true;
             transform.parent = null; // Allows momentum to keep camera in correct position
             camera_Orbit_State = CamStateEnum.isInFreeOrb;
           
