@@ -28,7 +28,7 @@ public class Section_Trigger : MonoBehaviour
                 {                    
                     if (Zone1Manager._Script != null && GameWorld._Script != null && GameWorld._Script.DataBase != null && GameWorld._Script.DataBase.GameWorld_NPCEntities_Dictionary.ContainsKey("Deva"))
                     { }
-                    else
+                    else if (GameWorld._Script != null && GameWorld._Script.DataBase != null)
                     {
                         foreach (var item in GameWorld._Script.DataBase.GameWorld_NPCEntities_Dictionary)
                         {

@@ -74,7 +74,7 @@ namespace IxvaVo
             {
                 DataBase = Launcher_Update_Manager._Script.gameWorld_Dictionaries;
                 DeviceUser_PublicID = LoginClient._Script.DeviceUser_PublicID;
-                previewArea.DisableCamera();
+                if (previewArea != null) previewArea.DisableCamera();
                 chat_Box_Menu.incomingLogs.Enqueue("Application State [Online]");
             }
             else

@@ -295,6 +295,11 @@ namespace IxvaVo
             }
         }
 
+        private void OnDestroy()
+        {
+            UnSubscribe();
+        }
+
         private void OnApplicationQuit()
         {
             UnSubscribe();

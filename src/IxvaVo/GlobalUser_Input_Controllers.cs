@@ -122,7 +122,7 @@ namespace IxvaVo
 		{
 			if (thisGlobalUser == null || thisGlobalUser._Entity == null)
 			{
-				this.thisGlobalUser.Write("null ref for system default free movement physic update");
+				Debug.Log("null ref for system default free movement physic update");
 				return;
 			}
 
