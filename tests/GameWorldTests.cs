@@ -86,9 +86,11 @@ public class GameWorldTests : GameTest
         Frames(65);
         Assert.True(bar.gameObject.activeSelf && bar.value == 0.5f);
         Frames(65);
-        Assert.True(!bar.gameObject.activeSelf && bar.value == 1 && !splash.gameObject.activeSelf);
+        Assert.True(!bar.gameObject.activeSelf && bar.value == 1 && splash.gameObject.activeSelf);
         Frames(10);
-        Assert.True(splash.canvasRenderer.GetAlpha() < 1);
+        Assert.True(splash.canvasRenderer.GetAlpha() < 1 && splash.gameObject.activeSelf); // it fades out, then hides
+        Frames(150);
+        Assert.True(splash.canvasRenderer.GetAlpha() == 0 && !splash.gameObject.activeSelf);
         Assert.Contains("Loading Complete", LogView());
         Assert.Contains("Application State [Offline]", LogView());
 

@@ -44,6 +44,10 @@ namespace IxvaVo
 
             GameWorld._Script.chat_Box_Menu.incomingLogs.Enqueue("Loading Complete");
 
+            yield return new WaitForSeconds(2.5f);
+
+            splashImage.gameObject.SetActive(false);
+
             yield return null;
         }
 
@@ -55,7 +59,6 @@ namespace IxvaVo
         private void FadeOut()
         {
             splashImage.CrossFadeAlpha(0.0f, 2.5f, false);
-            splashImage.gameObject.SetActive(false);
         }
 
         private void OnDisable()
