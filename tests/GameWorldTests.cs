@@ -69,10 +69,15 @@ public class GameWorldTests : GameTest
     public void OfflineStart_SpawnsThePlayerAtTheSpawnPoint_EnablesItsCamera_AndRunsTheLoadingScreen()
     {
         GameScene.Build(false);
+        Obj("spawnPoint").transform.eulerAngles = new Vector3(0, 90, 0);
         Frames(1);
         var user = Obj(Player).GetComponent<GlobalUser>();
         Vector3 spawn = Obj("spawnPoint").transform.position;
         Assert.Equal(new Vector2(spawn.x, spawn.z), new Vector2(user.transform.position.x, user.transform.position.z));
+        Assert.Equal(90, user.transform.eulerAngles.y, 2); // facing as the spawn point does
+        // Spawning an ID that is already in the world leaves no second user object behind.
+        GameWorld._Script.spawnManager.User_Spawner.Spawn("Again", GameWorld._Script.DeviceUser_PublicID, new Vector3Template(), new Vector3Template());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<GlobalUser>());
         Assert.True(user.isDeviceUser && !user.isConnected && GameWorld._Script.isOffline);
         Assert.True(user._NetworkCamera.GetComponentInChildren<Camera>().enabled);
         var splash = Get<Image>("splashImage");
@@ -81,11 +86,24 @@ public class GameWorldTests : GameTest
         Frames(65);
         Assert.True(bar.gameObject.activeSelf && bar.value == 0.5f);
         Frames(65);
-        Assert.True(!bar.gameObject.activeSelf && bar.value == 1 && !splash.gameObject.activeSelf);
+        Assert.True(!bar.gameObject.activeSelf && bar.value == 1 && splash.gameObject.activeSelf);
         Frames(10);
-        Assert.True(splash.canvasRenderer.GetAlpha() < 1);
+        Assert.True(splash.canvasRenderer.GetAlpha() < 1 && splash.gameObject.activeSelf); // it fades out, then hides
+        Frames(150);
+        Assert.True(splash.canvasRenderer.GetAlpha() == 0 && !splash.gameObject.activeSelf);
         Assert.Contains("Loading Complete", LogView());
         Assert.Contains("Application State [Offline]", LogView());
+
+        // A user object without one of the class components is still initialized and spawned.
+        EngineHost.Reset();
+        GameScene.Build(false);
+        var world = GameWorld._Script.gameObject;
+        world.SetActive(false);
+        UnityEngine.Object.Destroy(GameWorld._Script.spawnManager.GameObjectsDataBaseTemplate.globalUserPrefab.GetComponent<Ranger_Class>());
+        Frames(1);
+        world.SetActive(true);
+        Frames(1);
+        Assert.True(Obj(Player).GetComponent<GlobalUser>().isSpawn_Completed);
     }
 
     [Fact]
@@ -145,6 +163,18 @@ public class GameWorldTests : GameTest
         Assert.True(Until(() => acks.Count >= 12));
         Assert.Equal(new[] { (1, 0), (1, 1), (1, 2), (1, 3), (2, 0), (2, 1), (2, 2), (2, 3), (3, 0), (3, 1), (3, 2), (3, 3) }, acks.Take(12));
         Assert.Contains("new udp snapshot received-gameworld-connection-sync", LogView());
+        Assert.True(user._Network_Manager.IsNetCodeFrameSynced); // the loops work on the user's own manager, not on copies
+        // Every input step is sent, four to a frame in the order taken, also those taken while the front frame waits for its tick.
+        var steps = new List<Dratelin_Net_Input_Sequence_Renderer>();
+        Assert.True(Until(() =>
+        {
+            var last = GameWorld._Script.dratelin_Net_Input_Sequence_Renderer;
+            if (steps.Count == 0 || steps[^1] != last) steps.Add(last);
+            return steps.Count == 24;
+        }));
+        Assert.True(Until(() => steps.All(s => s.AckNo > 0), 30));
+        var sent = steps.Select(s => (int)((s.AckNo - 1) * 4 + s.SeqNo)).ToList();
+        Assert.All(sent.Zip(sent.Skip(1)), p => Assert.Equal((p.First + 1) % 44, p.Second));
 
         var (tcp, udp, id) = OtherClient("Other");
         using var closeTcp = tcp;
@@ -158,27 +188,54 @@ public class GameWorldTests : GameTest
         Assert.True(Math.Abs(newPlayer.transform.eulerAngles.y - 90) < 0.01f && !newPlayer.GetComponent<GlobalUser>().isDeviceUser);
         Move(2, 4, -1, 180);
         Assert.True(Until(() => newPlayer.transform.position == new Vector3(4, 0.02f, -1)));
+        // A camera set up for the other user stays still and throws nothing.
+        var otherCamera = UnityEngine.Object.Instantiate(GameWorld._Script.spawnManager.GameObjectsDataBaseTemplate.NetworkCamera).GetComponentInChildren<NetworkCamera>();
+        otherCamera.Set_Default_Values(newPlayer.GetComponent<GlobalUser>());
+        Frames(3);
+        Assert.False(Logged("NetworkCamera.Update"));
     }
 
     [Fact]
-    public void OnlineSnapshots_DuplicateIsLoggedAsDuplicateAndMissing_ThenUnacknowledgedFramesFallBackOffline()
+    public void OnlineSnapshots_DuplicateIsLoggedAsDuplicateAndMissing_LaterOnesAreStillHandled_ALostOneFallsBackOffline()
     {
         var user = OnlineGame("Tester");
-        bool doubled = false;
+        bool doubled = false, lose = false, lost = false;
         var udp = Dratelin_Net._Script.udpComponnet;
+        var received = user._Network_Manager.Network_UDP_Packets_Recieved_Events;
         udp.OnMelvoLorMessageReceived += (name, e) =>
         {
+            if (name != "SnapShot" || e.data()["NSFNo"].f < 3 || e.data()["NSFNo"].f > 9) return;
             // The same datagram arrives twice, once the frame numbers are synced and before they wrap.
-            if (name != "SnapShot" || doubled || e.data()["NSFNo"].f < 3 || e.data()["NSFNo"].f > 9) return;
-            doubled = true;
-            udp.Emit_Recieved_Udp_Packet(name, e);
+            if (!doubled) { doubled = true; udp.Emit_Recieved_Udp_Packet(name, e); }
+            // Later one datagram is lost: taken out of the queue that the user's listener has just put it in.
+            else if (lose && !lost)
+            {
+                lost = true;
+                var kept = received.Where(r => r != e).ToList();
+                received.Clear();
+                kept.ForEach(received.Enqueue);
+            }
         };
         Assert.True(Until(() => doubled));
         Assert.True(Until(() => LogView().Any(l => l.EndsWith("==>is Duplicate"))));
         Assert.True(Until(() => LogView().Contains("The recently recieved UDP Network Server SnapShot Packet will be dropped since it is a duplicate")));
         Assert.True(Until(() => LogView().Any(l => l.EndsWith("==> is Missing_and is being requested"))));
+
+        // The snapshots after the duplicate are still handled: another user is spawned and moved, and the game stays online.
+        var (tcp, other, id) = OtherClient("Other");
+        using var closeTcp = tcp;
+        using var closeUdp = other;
+        Send(other, $"{{\"event_name\":\"GlobalUserInput\",\"_id\":\"{id}\",\"AckNo\":1,\"SeqNo\":0,\"PkgSz\":1,\"pos\":[2,0.02,-3],\"rot\":[0,90,0]}}");
+        GameObject newPlayer = null;
+        Assert.True(Until(() => (newPlayer = Obj("Global_User: NewPlayer")) != null && newPlayer.transform.position == new Vector3(2, 0.02f, -3)));
+        Assert.True(!GameWorld._Script.isOffline && user.isDeviceUser);
+        Assert.DoesNotContain(LogView(), l => l.StartsWith("Please Disconnect"));
+
+        // A lost snapshot is never requested again: its input frame stays unacknowledged and the game falls back offline.
+        lose = true;
+        Assert.True(Until(() => lost));
         Assert.True(Until(() => LogView().Any(l => Regex.IsMatch(l, "^Please Disconnect User: The AckNo:\\d+ Has been awaited and Resent11 times$")), 30));
-        Assert.True(GameWorld._Script.isOffline && !user.isDeviceUser);
+        Assert.True(GameWorld._Script.isOffline && !user.isDeviceUser && !user._Network_Manager.IsNetCodeFrameSynced);
     }
 
     [Fact]
@@ -254,6 +311,13 @@ public class GameWorldTests : GameTest
         Assert.Equal(new Vector3(0, 30, 0), cam.transform.eulerAngles);
         Mouse(0, 200);
         Assert.Equal(340, cam.transform.eulerAngles.x, 3);
+        // Caught up with a player moved in toward the world origin from far out, the camera takes the mouse input.
+        cam.transform.position = new Vector3(0, 1.02f, -11.026f);
+        user.transform.position = new Vector3(0, 0.02f, -0.031f);
+        user.device_User_KeyBoard_Mouse_Input.MouseInput = new Vector2(10, 0);
+        float yaw = cam._CharacterController_Camera_Pivot.xInput;
+        cam._CharacterController_Camera_Pivot._Update_Transform();
+        Assert.True(cam._CharacterController_Camera_Pivot.xInput > yaw);
 
         // Looking up 50 degrees (the clamp), the floor lies behind the camera: it is pulled in to the minimum distance.
         Mouse(0, 5000);

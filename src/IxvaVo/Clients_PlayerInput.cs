@@ -46,7 +46,7 @@ namespace IxvaVo
         }
     }
     [System.Serializable]
-    public struct DratelinNet_GameClient_IO_Manager
+    public class DratelinNet_GameClient_IO_Manager
     {
         /** Netwrok IO **/
         GlobalUser thisGlobalUser;
@@ -94,8 +94,8 @@ namespace IxvaVo
 
 
 
-        public bool Connected { readonly get { return connected; } set { connected = value; } }
-        public bool IsNetCodeFrameSynced { readonly get { return isNetCodeFrameSynced; } set { isNetCodeFrameSynced = value; } }
+        public bool Connected { get { return connected; } set { connected = value; } }
+        public bool IsNetCodeFrameSynced { get { return isNetCodeFrameSynced; } set { isNetCodeFrameSynced = value; } }
 
 
 
@@ -300,7 +300,7 @@ namespace IxvaVo
                                     inComing_UDP_PacketContainer.MissingPacket_ID_Number += inComing_UDP_PacketContainer.expectedFrameNo;
                                     thisGlobalUser.Write(inComing_UDP_PacketContainer.MissingPacket_ID_Number + "==> is Missing_and is being requested");
 
-                                    return;
+                                    continue;
                                 }
                                 else
                                 {
@@ -386,10 +386,10 @@ namespace IxvaVo
                         {
                             if (DeviceInputUdpSendQueueClass.Frame_Input_Sequence_Renderers.Count < 4)
                             {
-                                DeviceUser_Input_Udp_Send_Queue.Peek().Frame_Input_Sequence_Renderers.Enqueue(packetClass);
+                                DeviceInputUdpSendQueueClass.Frame_Input_Sequence_Renderers.Enqueue(packetClass);
                                 IsStored = true;
                             }
-                            else { break; }
+                            else { continue; }
                         }
                     }
                 }
