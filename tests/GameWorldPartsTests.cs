@@ -44,6 +44,21 @@ public class GameWorldPartsTests : GameTest
         Frames(1);
     }
 
+    // The registered component stays registered when re-enabled; a second one (set up before it is enabled) destroys itself.
+    static void Kept<T>(Func<T> registered, Action<T> setUp = null) where T : MonoBehaviour
+    {
+        var first = registered();
+        first.enabled = false;
+        first.enabled = true;
+        var other = new GameObject(typeof(T).Name + "2");
+        other.SetActive(false);
+        var second = other.AddComponent<T>();
+        setUp?.Invoke(second);
+        other.SetActive(true);
+        Frames(1);
+        Assert.True(registered() == first && first != null && second == null);
+    }
+
     [Fact]
     public void DeveloperConsole_LogsRoundedMagnitudeAndDotOnReturn_AndClearsField()
     {
@@ -111,6 +126,9 @@ public class GameWorldPartsTests : GameTest
         Assert.True(Obj("DialoguePanel_1").activeSelf);
         container.Disable_DialoguePanel_1();
         Assert.False(Obj("DialoguePanel_1").activeSelf);
+        Kept(() => Text_AutoTyper._Script);
+        Kept(() => DialoguePanel_GameObjectContainer._Script);
+        Kept(() => Zone1_Intro_DialogueTemplate._Script);
     }
 
     [Fact]
@@ -291,6 +309,7 @@ public class GameWorldPartsTests : GameTest
         var player = Offline();
         var chest = Get<Animator>("chestObject");
         var slots = UiManager._Script._Inventory_Ui_Panel.inventorySlot;
+        Kept(() => LootChestAnimationTrigger._Script, c => c.chestObject = c.gameObject);
         Place(player, new Vector3(-1.05f, 0.02f, 0));
         Press(KeyCode.F);
         Assert.False(chest.GetBool("Open"));

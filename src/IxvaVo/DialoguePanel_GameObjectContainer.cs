@@ -13,9 +13,9 @@ namespace IxvaVo
         private void OnEnable()
         {
             if (_Script == null) { _Script = this; }
-            else
+            else if (_Script != this)
             {
-                Destroy(_Script);
+                Destroy(this);
             }
         }
 
