@@ -118,6 +118,11 @@ public class GameWorldPartsTests : GameTest
         text.text = "";
         ui._AutoTyper.TypeOutLetters(text, "Go", 0.1f);
         Assert.Equal("G", text.text);
+        // Stopped typing lets the next sentence type.
+        ui._AutoTyper.stop_Typing();
+        text.text = "";
+        ui._AutoTyper.TypeOutLetters(text, "Hi", 0.1f);
+        Assert.Equal("H", text.text);
         ui._Dialogue_Ui_Panel_Struct.onClick_Escape_Button();
         Assert.False(Obj("DialoguePanel").activeSelf);
 

@@ -55,7 +55,7 @@ namespace IxvaVo
             yield return null;
         }
 
-        public void stop_Typing() { StopCoroutine("Type"); }
+        public void stop_Typing() { StopCoroutine("Type"); isTyping = false; }
         public void increase_TypingSpeed() { typingSpeed = typingSpeed + 0.7f; }
     }
 }
