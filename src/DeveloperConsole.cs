@@ -17,6 +17,10 @@ public class DeveloperConsole : MonoBehaviour
         
         DontDestroyOnLoad(this.gameObject);
     }
+    private void Awake()
+    {
+        Developer_Console_SingleTon();
+    }
     public bool DisableSelf;
     private void OnEnable()
     {
@@ -53,9 +57,9 @@ public struct DeveloperConsoleCommand
         GlobalUser thisGlobalUser = GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary[GameWorld._Script.DeviceUser_PublicID].thisGlobalUser;
         Vector3 axis_Z = new Vector3(22.077f, 106.95f, 164.377f);
         Vector3 UnitPos = new Vector3(Mathf.Round(thisGlobalUser.transform.position.x * 1000) / 1000, Mathf.Round(thisGlobalUser.transform.position.y * 1000) / 1000, Mathf.Round(thisGlobalUser.transform.position.z * 1000) / 1000);
-        Vector3 UnitPosNoX = new Vector3(00.000f, 00.000f, Mathf.Round(thisGlobalUser.transform.position.z * 1000) / 1000);
-        Vector3 UnitPosNoZ = new Vector3(Mathf.Round(thisGlobalUser.transform.position.z * 1000) / 1000, 00.000f, 00.000f);
-        Vector3 UnitPosNoY = new Vector3(00.000f, Mathf.Round(thisGlobalUser.transform.position.z * 1000) / 1000, 00.000f);
+        Vector3 UnitPosNoX = new Vector3(00.000f, Mathf.Round(thisGlobalUser.transform.position.y * 1000) / 1000, Mathf.Round(thisGlobalUser.transform.position.z * 1000) / 1000);
+        Vector3 UnitPosNoZ = new Vector3(Mathf.Round(thisGlobalUser.transform.position.x * 1000) / 1000, Mathf.Round(thisGlobalUser.transform.position.y * 1000) / 1000, 00.000f);
+        Vector3 UnitPosNoY = new Vector3(Mathf.Round(thisGlobalUser.transform.position.x * 1000) / 1000, 00.000f, Mathf.Round(thisGlobalUser.transform.position.z * 1000) / 1000);
         Vector3 UnitVector = axis_Z - UnitPos;
 
         switch (ID)

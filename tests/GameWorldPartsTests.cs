@@ -76,7 +76,7 @@ public class GameWorldPartsTests : GameTest
         Vector3 p = player.transform.position;
         Vector3 unit = new Vector3(Mathf.Round(p.x * 1000) / 1000, Mathf.Round(p.y * 1000) / 1000, Mathf.Round(p.z * 1000) / 1000);
         Assert.Equal(unit.magnitude, Run("getMag"), 3);
-        Assert.Equal(unit.z * (164.377f - unit.z), Run("getDot"), 3);
+        Assert.Equal(unit.y * (106.95f - unit.y) + unit.z * (164.377f - unit.z), Run("getDot"), 3);
         Assert.True(float.IsNaN(Run("getNothing")));
     }
 
