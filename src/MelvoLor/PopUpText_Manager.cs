@@ -45,10 +45,10 @@ namespace MelvoLor{
 
 		public void ResetQue(){
 				if(PopUpText_OutOfQue_Count == PopUpText_Objects.Length){
+					PopUpText_OutOfQue_Count = 0;
 					foreach (GameObject gObj in PopUpText_Objects){
 						if(gObj.activeInHierarchy){
 							gObj.SetActive(false);
-							PopUpText_OutOfQue_Count = 0;
 								gObj.transform.SetParent(PopUpText_Ref_Parent);
 							
 						}

@@ -23,7 +23,7 @@ namespace IxvaVo.GameContent
         }
         public void Update()
         {
-            if (QuestGiverNPCID != string.Empty) { if (GameWorld._Script != null && GameWorld._Script.spawnManager != null) { Debug.Log(QuestGiverNPCID+"Ready to give quest"); } }
+            if (!string.IsNullOrEmpty(QuestGiverNPCID)) { if (GameWorld._Script != null && GameWorld._Script.spawnManager != null) { Debug.Log(QuestGiverNPCID+"Ready to give quest"); } }
         }
         public void Get_Entity_Zone_And_Section_Number(float entityMag)
         {
