@@ -171,7 +171,7 @@ public static class GameScene
         for (int i = 0; i < 3; i++) ui.PopUp_Windows.ReadMe_Prompt_Panel_TextLines[i] = Ui<TextMeshProUGUI>("ReadMe_Prompt_Panel_TextLines[" + i + "]", ui.PopUp_Windows.ReadMe_Prompt_Panel.transform);
         MenuButton("OverWrite_Keybind", popUp.transform, MenuButtonType.OverWrite_Keybind);
 
-        // Chat and logs: 11 reused message slots, the chat and log views, the input field that pauses movement while selected.
+        // Chat and logs: 11 reused message slots and 11 log slots, the chat and log views, the input field that pauses movement while selected.
         var chat = gameWorld.chat_Box_Menu = Ui<Chat_Box_Menu_Ui_Panel>("Chat_Box_Menu_Ui_Panel", c);
         var t = chat.transform;
         chat._Message_ViewPort = Ui("_Message_ViewPort", t).transform;
@@ -180,6 +180,8 @@ public static class GameScene
         chat._Logs_ViewPort_Content = Ui("_Logs_ViewPort_Content", chat._Logs_ViewPort).transform;
         chat._Messages = new Message[11];
         for (int i = 0; i < 11; i++) chat._Messages[i] = new Message { textMeshPro_Text = Ui<TextMeshProUGUI>("_Messages[" + i + "]", chat._Message_ViewPort_Content) };
+        chat._Logs = new Message[11];
+        for (int i = 0; i < 11; i++) chat._Logs[i] = new Message { textMeshPro_Text = Ui<TextMeshProUGUI>("_Logs[" + i + "]", chat._Logs_ViewPort_Content) };
         chat.tMP_InputField = Ui<TMP_InputField>("tMP_InputField", t);
         chat.tMP_InputField.onSelect.AddListener(_ => ui.onUi_Text_Input_Field_Selected());
         chat.tMP_InputField.onDeselect.AddListener(_ => ui.onUi_Text_Input_Field_DeSelected());

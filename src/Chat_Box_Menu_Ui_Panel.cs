@@ -1,10 +1,9 @@
 /*
  * Chat and log box that reuses a fixed pool of TMP text entries instead of creating new ones. Each
  * frame, Update posts the input field's text when Return is pressed and the field is not empty,
- * and it takes at most one queued log string. Both posting methods write into _Messages at a
- * wrapping index. They then reparent that entry under the matching viewport content, so it shows
- * there. Chat and logs keep separate counters over the same array, so a log can overwrite a slot
- * showing a chat message and move it to the log view.
+ * and it takes at most one queued log string. Chat writes into _Messages and logs into _Logs, each
+ * at its own wrapping index. They then reparent that entry under the matching viewport content, so
+ * it shows there.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -45,7 +44,7 @@ public class Chat_Box_Menu_Ui_Panel : MonoBehaviour
     public Queue<string> incomingLogs;
     public Message[] _Logs;
     /// <summary>
-    /// Next log slot, used as an index into _Messages.
+    /// Next log slot, used as an index into _Logs.
     /// </summary>
     private int total_reused_LogsPosted;
     public Transform _Logs_ViewPort;
@@ -119,8 +118,8 @@ public class Chat_Box_Menu_Ui_Panel : MonoBehaviour
 
 
     /// <summary>
-    /// Same slot rotation as SendMessageToChat, but with its own counter and the log viewport and
-    /// content as parents.
+    /// Same slot rotation as SendMessageToChat, but with its own counter, the _Logs pool and the log
+    /// viewport and content as parents.
     /// </summary>
     private void Log_Debugger(string input_text)
     {
@@ -129,23 +128,23 @@ public class Chat_Box_Menu_Ui_Panel : MonoBehaviour
         if (total_reused_LogsPosted == 0 || total_reused_LogsPosted == maxMessageHistory)
         {
             total_reused_LogsPosted = 0;
-            _Messages[total_reused_LogsPosted].textMeshPro_Text.text = input_text;
-            if (_Messages[total_reused_LogsPosted].textMeshPro_Text.transform.parent != _Logs_ViewPort)
+            _Logs[total_reused_LogsPosted].textMeshPro_Text.text = input_text;
+            if (_Logs[total_reused_LogsPosted].textMeshPro_Text.transform.parent != _Logs_ViewPort)
             {
-                _Messages[total_reused_LogsPosted].textMeshPro_Text.transform.SetParent(_Logs_ViewPort);
+                _Logs[total_reused_LogsPosted].textMeshPro_Text.transform.SetParent(_Logs_ViewPort);
             }
-            _Messages[total_reused_LogsPosted].textMeshPro_Text.transform.SetParent(_Logs_ViewPort_Content);
+            _Logs[total_reused_LogsPosted].textMeshPro_Text.transform.SetParent(_Logs_ViewPort_Content);
 
             total_reused_LogsPosted++;
         }
         else if (total_reused_LogsPosted > 0 && total_reused_LogsPosted < maxMessageHistory)
         {
-            _Messages[total_reused_LogsPosted].textMeshPro_Text.text = input_text;
-            if (_Messages[total_reused_LogsPosted].textMeshPro_Text.transform.parent != _Logs_ViewPort)
+            _Logs[total_reused_LogsPosted].textMeshPro_Text.text = input_text;
+            if (_Logs[total_reused_LogsPosted].textMeshPro_Text.transform.parent != _Logs_ViewPort)
             {
-                _Messages[total_reused_LogsPosted].textMeshPro_Text.transform.SetParent(_Logs_ViewPort);
+                _Logs[total_reused_LogsPosted].textMeshPro_Text.transform.SetParent(_Logs_ViewPort);
             }
-            _Messages[total_reused_LogsPosted].textMeshPro_Text.transform.SetParent(_Logs_ViewPort_Content);
+            _Logs[total_reused_LogsPosted].textMeshPro_Text.transform.SetParent(_Logs_ViewPort_Content);
 
             total_reused_LogsPosted++;
         }

@@ -469,13 +469,14 @@ public class GameWorldTests : GameTest
         EventSystem.current.SetSelectedGameObject(field.gameObject);
         Press(KeyCode.Return);
         Assert.All(View("_Message_ViewPort_Content"), s => Assert.Equal("", s));
+        var logs = LogView();
         for (int i = 1; i <= 11; i++)
         {
             field.text = "m" + i;
             Press(KeyCode.Return);
         }
         Assert.Equal(Enumerable.Range(1, 11).Select(i => "m" + i), View("_Message_ViewPort_Content"));
-        Assert.Empty(LogView());
+        Assert.Equal(logs, LogView());
         field.text = "m12";
         Press(KeyCode.Return);
         Assert.Equal("m12", chat._Messages[0].textMeshPro_Text.text);
@@ -484,9 +485,11 @@ public class GameWorldTests : GameTest
         chat.incomingLogs.Enqueue("first log");
         chat.incomingLogs.Enqueue("second log");
         Frames(1);
-        Assert.Equal(new[] { "first log" }, LogView());
+        Assert.Equal("first log", LogView().Last());
         Frames(1);
-        Assert.Equal(new[] { "first log", "second log" }, LogView());
+        Assert.Equal(new[] { "first log", "second log" }, LogView().TakeLast(2));
+        Assert.Equal(11, LogView().Count);
+        Assert.Equal(Enumerable.Range(2, 11).Select(i => "m" + i), View("_Message_ViewPort_Content"));
     }
 
     [Fact]
