@@ -133,7 +133,7 @@ public static class GameScene
         ui._Settings_Menu_Panel.SettingMenuPanel = settings;
         var s = settings.transform;
         ui._Settings_Menu_Panel.fullscreenToggle = Ui<Toggle>("fullscreenToggle", s);
-        ui._Settings_Menu_Panel.resolutionDropdown = Dropdown("resolutionDropdown", s);
+        ui._Settings_Menu_Panel.resolutionDropdown = Dropdown("resolutionDropdown", s, "Option A", "Option B", "Option C");
         ui._Settings_Menu_Panel.textureQualityDropdown = Dropdown("textureQualityDropdown", s, "Full Res", "Half Res", "Quarter Res", "Eighth Res");
         ui._Settings_Menu_Panel.antialiasingDropdown = Dropdown("antialiasingDropdown", s, "Disabled", "2x", "4x", "8x");
         ui._Settings_Menu_Panel.vSyncDropdown = Dropdown("vSyncDropdown", s, "Don't Sync", "Every V Blank", "Every Second V Blank");

@@ -76,6 +76,8 @@ public class GameSettingsCanvas : MonoBehaviour
 
         resolutions = Screen.resolutions;
 
+        resolutionDropdown.ClearOptions();
+
         foreach (Resolution resolution in resolutions)
 
         {

@@ -348,14 +348,16 @@ public class GameWorldPartsTests : GameTest
             return d;
         }
         canvas.fullscreenToggle = go.AddComponent<Toggle>();
-        canvas.resolutionDropdown = List();
+        canvas.resolutionDropdown = List("Option A");
         canvas.textureQualityDropdown = List("Full", "Half", "Quarter");
         canvas.antialiasingDropdown = List("Off", "2x", "4x");
         canvas.vSyncDropdown = List("Off", "Every", "Second");
         canvas.musicVolumeSlider = go.AddComponent<Slider>();
         canvas.MusicSource = go.AddComponent<AudioSource>();
         go.SetActive(true);
-        Assert.Equal(Screen.resolutions.Length, canvas.resolutionDropdown.options.Count);
+        go.SetActive(false);
+        go.SetActive(true);
+        Assert.Equal(Screen.resolutions.Select(r => r.ToString()), canvas.resolutionDropdown.options.Select(o => o.text));
         canvas.fullscreenToggle.isOn = false;
         canvas.resolutionDropdown.value = 2;
         canvas.textureQualityDropdown.value = 1;

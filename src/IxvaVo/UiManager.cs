@@ -276,6 +276,7 @@ namespace IxvaVo
                 _Settings_Menu_Panel.vSyncDropdown.onValueChanged.AddListener(a => {_Settings_Menu_Panel.OnVSyncChange(); });
                 _Settings_Menu_Panel.musicVolumeSlider.onValueChanged.AddListener(a => {_Settings_Menu_Panel.OnMusicVolumeChange(); });
                 _Settings_Menu_Panel.resolutions = Screen.resolutions;
+                _Settings_Menu_Panel.resolutionDropdown.ClearOptions();
                 
                 foreach (var resolution in _Settings_Menu_Panel.resolutions)
                 {

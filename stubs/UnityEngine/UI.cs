@@ -120,6 +120,7 @@ namespace UnityEngine.UI
         [SerializeField] int m_Value;
         public List<OptionData> options { get => m_Options; set => m_Options = value; }
         public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
+        public void ClearOptions() { m_Options.Clear(); m_Value = 0; }
         public int value
         {
             get => m_Value;
