@@ -85,6 +85,22 @@ public class GameSettingsCanvas : MonoBehaviour
         }
     }
 
+    private void OnDisable()
+
+    {
+        fullscreenToggle.onValueChanged.RemoveAllListeners();
+
+        resolutionDropdown.onValueChanged.RemoveAllListeners();
+
+        textureQualityDropdown.onValueChanged.RemoveAllListeners();
+
+        antialiasingDropdown.onValueChanged.RemoveAllListeners();
+
+        vSyncDropdown.onValueChanged.RemoveAllListeners();
+
+        musicVolumeSlider.onValueChanged.RemoveAllListeners();
+    }
+
     public void OnFullScreenToggle()
 
     {
