@@ -395,6 +395,8 @@ public class GameWorldTests : GameTest
         Press(KeyCode.C);
         Assert.False(Active("CharacterInspectorMenuPanel") || viewer.enabled || Cursor.visible);
 
+        Press(KeyCode.Escape);
+        EventSystem.Click(Obj("Opens_Settings_Content_Page"));
         Press(KeyCode.C);
         Press(KeyCode.I);
         Press(KeyCode.LeftBracket);
@@ -403,16 +405,23 @@ public class GameWorldTests : GameTest
         string[] panels = { "CharacterInspectorMenuPanel", "InventoryPanel", "FeatMenuPanel", "AbilitiesMenuPanel", "DungeonMasterMenuPanel" };
         Assert.All(panels, p => Assert.True(Active(p), p));
         Assert.Equal(new[] { "Rage", "Unarmored Defense" }, new[] { 0, 1 }.Select(i => Get<Image>("slots[" + i + "]").sprite.name));
-        Assert.True(Cursor.visible && ui.ActiveUiElements.Count == 5);
+        Assert.True(Active("SettingMenuPanel") && Cursor.visible && ui.ActiveUiElements.Count == 7);
 
         Input.SetMousePosition(new Vector3(5, 5, 0));
         Input.SetMouseButton(0, true);
         Frames(1);
         Input.SetMouseButton(0, false);
         Frames(1);
-        Assert.All(panels, p => Assert.False(Active(p), p));
+        Assert.All(panels.Append("MainMenuPanel").Append("SettingMenuPanel"), p => Assert.False(Active(p), p));
         Assert.Empty(ui.ActiveUiElements);
         Assert.False(Cursor.visible || viewer.enabled);
+
+        // The registered manager stays when re-enabled; a second one destroys itself.
+        ui.enabled = false;
+        ui.enabled = true;
+        var second = new GameObject("UiManager2").AddComponent<UiManager>();
+        Frames(1);
+        Assert.True(UiManager._Script == ui && ui != null && second == null);
     }
 
     [Fact]

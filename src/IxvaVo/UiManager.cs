@@ -53,9 +53,9 @@ namespace IxvaVo
             {
                 _Script = this;
             }
-            else
+            else if (_Script != this)
             {
-                Destroy(_Script);
+                Destroy(this);
             }
         }
         
@@ -364,7 +364,7 @@ namespace IxvaVo
             _Inventory_Ui_Panel.onClick_Back_Button();
             _Inventory_Ui_Panel.onClick_Back_Button();
             _DungeonMaster_Menu_Ui_Panel.onClick_Back_Button();
-           
+            _Settings_Menu_Panel.onClick_Back_Button();
         }
 
         public void Handle_Mouse_Cursor_States()
