@@ -24,7 +24,7 @@ namespace IxvaVo
             if (AbilitiesMenuPanel.activeInHierarchy) { AbilitiesMenuPanel.SetActive(false); return; }
             AbilitiesMenuPanel.SetActive(true);
             //=========================================================================================================================================
-            if (GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary[GameWorld._Script.DeviceUser_PublicID] == null) { return; }
+            if (GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary.TryGetValue(GameWorld._Script.DeviceUser_PublicID, out Entity device_user_entity) == false || device_user_entity == null) { return; }
             Barbarian_Class local_barbarian_class = GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary[GameWorld._Script.DeviceUser_PublicID].GetComponent<Barbarian_Class>();
 
             //This checks that barbarian_class_data holds the full ability list; if not, the Ui is left as it is

@@ -136,8 +136,8 @@ namespace IxvaVo
                   
 
                   if (Input.GetKeyDown(KeyCode.LeftBracket) && 
-                    !Input.GetKeyDown(KeyCode.LeftShift) &&
-                    !Input.GetKeyDown(KeyCode.RightShift)) //putting these to exclude when someone is shift-clicking
+                    !Input.GetKey(KeyCode.LeftShift) &&
+                    !Input.GetKey(KeyCode.RightShift)) //putting these to exclude when someone is shift-clicking
                 {
                     if (ActiveUiElements.Contains(MenuNames.Feat_Menu) == false) 
                     {
@@ -153,7 +153,7 @@ namespace IxvaVo
                 
                 
                 
-                if (Input.GetKeyDown(KeyCode.RightBracket) && !Input.GetKeyDown(KeyCode.LeftShift) && !Input.GetKeyDown(KeyCode.RightShift)) //putting these to exlude when someone is shift-clicking
+                if (Input.GetKeyDown(KeyCode.RightBracket) && !Input.GetKey(KeyCode.LeftShift) && !Input.GetKey(KeyCode.RightShift)) //putting these to exlude when someone is shift-clicking
                 {
                     if (ActiveUiElements.Contains(MenuNames.Abilities_Menu) == false)
                     {
