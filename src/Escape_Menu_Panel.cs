@@ -76,11 +76,29 @@ public class GameSettingsCanvas : MonoBehaviour
 
         resolutions = Screen.resolutions;
 
+        resolutionDropdown.ClearOptions();
+
         foreach (Resolution resolution in resolutions)
 
         {
             resolutionDropdown.options.Add(new Dropdown.OptionData(resolution.ToString()));
         }
+    }
+
+    private void OnDisable()
+
+    {
+        fullscreenToggle.onValueChanged.RemoveAllListeners();
+
+        resolutionDropdown.onValueChanged.RemoveAllListeners();
+
+        textureQualityDropdown.onValueChanged.RemoveAllListeners();
+
+        antialiasingDropdown.onValueChanged.RemoveAllListeners();
+
+        vSyncDropdown.onValueChanged.RemoveAllListeners();
+
+        musicVolumeSlider.onValueChanged.RemoveAllListeners();
     }
 
     public void OnFullScreenToggle()

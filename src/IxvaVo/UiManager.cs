@@ -53,9 +53,9 @@ namespace IxvaVo
             {
                 _Script = this;
             }
-            else
+            else if (_Script != this)
             {
-                Destroy(_Script);
+                Destroy(this);
             }
         }
         
@@ -136,8 +136,8 @@ namespace IxvaVo
                   
 
                   if (Input.GetKeyDown(KeyCode.LeftBracket) && 
-                    !Input.GetKeyDown(KeyCode.LeftShift) &&
-                    !Input.GetKeyDown(KeyCode.RightShift)) //putting these to exclude when someone is shift-clicking
+                    !Input.GetKey(KeyCode.LeftShift) &&
+                    !Input.GetKey(KeyCode.RightShift)) //putting these to exclude when someone is shift-clicking
                 {
                     if (ActiveUiElements.Contains(MenuNames.Feat_Menu) == false) 
                     {
@@ -153,7 +153,7 @@ namespace IxvaVo
                 
                 
                 
-                if (Input.GetKeyDown(KeyCode.RightBracket) && !Input.GetKeyDown(KeyCode.LeftShift) && !Input.GetKeyDown(KeyCode.RightShift)) //putting these to exlude when someone is shift-clicking
+                if (Input.GetKeyDown(KeyCode.RightBracket) && !Input.GetKey(KeyCode.LeftShift) && !Input.GetKey(KeyCode.RightShift)) //putting these to exlude when someone is shift-clicking
                 {
                     if (ActiveUiElements.Contains(MenuNames.Abilities_Menu) == false)
                     {
@@ -276,6 +276,7 @@ namespace IxvaVo
                 _Settings_Menu_Panel.vSyncDropdown.onValueChanged.AddListener(a => {_Settings_Menu_Panel.OnVSyncChange(); });
                 _Settings_Menu_Panel.musicVolumeSlider.onValueChanged.AddListener(a => {_Settings_Menu_Panel.OnMusicVolumeChange(); });
                 _Settings_Menu_Panel.resolutions = Screen.resolutions;
+                _Settings_Menu_Panel.resolutionDropdown.ClearOptions();
                 
                 foreach (var resolution in _Settings_Menu_Panel.resolutions)
                 {
@@ -363,7 +364,7 @@ namespace IxvaVo
             _Inventory_Ui_Panel.onClick_Back_Button();
             _Inventory_Ui_Panel.onClick_Back_Button();
             _DungeonMaster_Menu_Ui_Panel.onClick_Back_Button();
-           
+            _Settings_Menu_Panel.onClick_Back_Button();
         }
 
         public void Handle_Mouse_Cursor_States()
