@@ -113,6 +113,10 @@ public static class GameScene
         ui._Character_Inspector_Menu_Ui_Panel.CharacterInspectorMenuPanel = Panel("CharacterInspectorMenuPanel", c);
         ui._Feat_Menu_Panel.FeatMenuPanel = Panel("FeatMenuPanel", c);
         ui._DungeonMaster_Menu_Ui_Panel.DungeonMasterMenuPanel = Panel("DungeonMasterMenuPanel", c);
+        // The health bar, shown until its Start hides it.
+        ui._HealthCanvas.HealthBar_UiPanel = Ui("HealthBar_UiPanel", c);
+        ui._HealthCanvas.Health_Slider = Ui<Slider>("Health_Slider", ui._HealthCanvas.HealthBar_UiPanel.transform);
+        ui._HealthCanvas.Health_Slider.fillRect = Ui<Image>("Fill", ui._HealthCanvas.Health_Slider.transform).rectTransform;
 
         var abilities = ui._Abilities_Menu_Ui_Panel.AbilitiesMenuPanel = Panel("AbilitiesMenuPanel", c);
         ui._Abilities_Menu_Ui_Panel.slots = new List<Ability_Slot>();

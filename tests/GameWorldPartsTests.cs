@@ -185,18 +185,14 @@ public class GameWorldPartsTests : GameTest
     public void HealthCanvas_TakeDamageLowersSliderAndTurnsFillRedAtSixty_AndMiniHealthCanvasFacesMainCamera()
     {
         Offline();
-        var panel = new GameObject("HealthBar_UiPanel", typeof(RectTransform));
-        var slider = new GameObject("Health_Slider", typeof(RectTransform)).AddComponent<Slider>();
-        slider.transform.SetParent(panel.transform, false);
-        var fill = new GameObject("Fill", typeof(RectTransform)).AddComponent<Image>();
-        fill.transform.SetParent(slider.transform, false);
-        slider.fillRect = fill.rectTransform;
-        // Built as its own component would be: fields set, then its Start.
-        object health = new HealthCanvas { HealthBar_UiPanel = panel, Health_Slider = slider };
-        typeof(HealthCanvas).GetMethod("Start", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(health, null);
+        var panel = Obj("HealthBar_UiPanel");
+        var slider = Get<Slider>("Health_Slider");
+        var fill = slider.fillRect.GetComponent<Image>();
+        // The UiManager's start has run the health bar's Start.
+        Assert.Equal(100, slider.maxValue);
         Assert.Equal(100, slider.value);
         Assert.False(panel.activeSelf);
-        var canvas = (HealthCanvas)health;
+        var canvas = UiManager._Script._HealthCanvas;
         canvas.ShowHealthUi();
         Assert.True(panel.activeSelf);
         canvas.TakeDamage(30);

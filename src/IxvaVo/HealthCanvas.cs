@@ -3,13 +3,14 @@ using UnityEngine.UI;
 
 namespace IxvaVo
 {
+    [System.Serializable]
     public struct HealthCanvas
     {
         public GameObject HealthBar_UiPanel;
         public Slider Health_Slider;
         public float MaxHealth;
 
-        void Start()
+        public void Start()
         {
             Health_Slider.maxValue = 100;
             Health_Slider.value = 100;

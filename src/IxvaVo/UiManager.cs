@@ -76,6 +76,7 @@ namespace IxvaVo
             _Inventory_Ui_Panel.onUiManagerStart(this);
             _Character_Inspector_Menu_Ui_Panel.onUiManagerStart(this);
             _Feat_Menu_Panel.onUiManagerStart(this);
+            _HealthCanvas.Start();
             Initialize_Default_Game_Settings_Panels();
 
             if (Application.isFocused)
