@@ -349,13 +349,8 @@ public class ComponentTests : GameTest
     [Fact]
     public void AiAgroManager_KeepsTheRegisteredOneWhenReEnabled_AndADuplicateDestroysItself()
     {
-        var manager = Go("agroManager").AddComponent<AiAgroManager>();
-        manager.enabled = false;
-        manager.enabled = true;
-        var second = Go("agroManager2").AddComponent<AiAgroManager>();
-        Frames(1);
-        Assert.Same(manager, AiAgroManager.ManagerScript);
-        Assert.True(manager != null && second == null);
+        Go("agroManager").AddComponent<AiAgroManager>();
+        Kept(() => AiAgroManager.ManagerScript);
     }
 
     [Fact]

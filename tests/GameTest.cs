@@ -45,6 +45,21 @@ public abstract class GameTest : IDisposable
         for (int i = 0; i < count; i++) EngineHost.Frame(deltaTime);
     }
 
+    // The registered component stays registered when re-enabled; a second one (set up before it is enabled) destroys itself.
+    protected static void Kept<T>(Func<T> registered, Action<T> setUp = null) where T : MonoBehaviour
+    {
+        var first = registered();
+        first.enabled = false;
+        first.enabled = true;
+        var other = new GameObject(typeof(T).Name + "2");
+        other.SetActive(false);
+        var second = other.AddComponent<T>();
+        setUp?.Invoke(second);
+        other.SetActive(true);
+        Frames(1);
+        Assert.True(registered() == first && first != null && second == null);
+    }
+
     // A key down for one frame, then up for one.
     protected static void Press(KeyCode key)
     {

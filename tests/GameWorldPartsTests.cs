@@ -44,21 +44,6 @@ public class GameWorldPartsTests : GameTest
         Frames(1);
     }
 
-    // The registered component stays registered when re-enabled; a second one (set up before it is enabled) destroys itself.
-    static void Kept<T>(Func<T> registered, Action<T> setUp = null) where T : MonoBehaviour
-    {
-        var first = registered();
-        first.enabled = false;
-        first.enabled = true;
-        var other = new GameObject(typeof(T).Name + "2");
-        other.SetActive(false);
-        var second = other.AddComponent<T>();
-        setUp?.Invoke(second);
-        other.SetActive(true);
-        Frames(1);
-        Assert.True(registered() == first && first != null && second == null);
-    }
-
     [Fact]
     public void DeveloperConsole_LogsRoundedMagnitudeAndDotOnReturn_AndClearsField()
     {
@@ -245,13 +230,7 @@ public class GameWorldPartsTests : GameTest
         Frames(1);
         Assert.False(ai.GetComponent<AiPathFinder>().navAgent.enabled);
 
-        // The scene's container stays registered when re-enabled; a second one destroys itself.
-        var container = NodeContainer._Script;
-        container.enabled = false;
-        container.enabled = true;
-        var second = new GameObject("NodeContainer2").AddComponent<NodeContainer>();
-        Frames(1);
-        Assert.True(NodeContainer._Script == container && container != null && second == null);
+        Kept(() => NodeContainer._Script);
     }
 
     [Fact]

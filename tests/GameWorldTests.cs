@@ -416,12 +416,7 @@ public class GameWorldTests : GameTest
         Assert.Empty(ui.ActiveUiElements);
         Assert.False(Cursor.visible || viewer.enabled);
 
-        // The registered manager stays when re-enabled; a second one destroys itself.
-        ui.enabled = false;
-        ui.enabled = true;
-        var second = new GameObject("UiManager2").AddComponent<UiManager>();
-        Frames(1);
-        Assert.True(UiManager._Script == ui && ui != null && second == null);
+        Kept(() => UiManager._Script);
     }
 
     [Fact]
