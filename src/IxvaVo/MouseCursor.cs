@@ -24,7 +24,7 @@ namespace IxvaVo
                  Cursor.visible = true;
             }
         }
-        public void Hide_Mouse_Curser()
+        public void Hide_Mouse_Cursor()
         {
             lockMouseCursor = true;
             if (isInBuildMode) { Cursor.lockState = CursorLockMode.Locked; }
@@ -38,7 +38,7 @@ namespace IxvaVo
             {
                 if (lockMouseCursor == true && Cursor.lockState == CursorLockMode.Locked && Cursor.visible == false)
                 { ShowMouseCursor(); }
-                else { Hide_Mouse_Curser(); }              
+                else { Hide_Mouse_Cursor(); }              
             }                
         }       
     }

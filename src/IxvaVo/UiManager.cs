@@ -81,7 +81,7 @@ namespace IxvaVo
 
             if (Application.isFocused)
             {
-                _Mouse_Cursor.Hide_Mouse_Curser();
+                _Mouse_Cursor.Hide_Mouse_Cursor();
             }
             
             if (_Main_Menu_Panel.MainMenuPanel.activeInHierarchy)
@@ -302,7 +302,7 @@ namespace IxvaVo
                                 ActiveUiElements.RemoveAt(ActiveUiElements.IndexOf(uiElement)); 
                                 if (ActiveUiElements.Count == 0)
                                 {
-                                    _Mouse_Cursor.Hide_Mouse_Curser();
+                                    _Mouse_Cursor.Hide_Mouse_Cursor();
                                 }
                                 break;
                             case MenuNames.Character_Inspector_Menu:
@@ -374,7 +374,7 @@ namespace IxvaVo
                  && ActiveUiElements.Count > 0
                  && Input.GetMouseButtonUp(0))
              {
-                 _Mouse_Cursor.Hide_Mouse_Curser();
+                 _Mouse_Cursor.Hide_Mouse_Cursor();
                  Diable_All_Menu();
                  ActiveUiElements.Clear();
              }
@@ -389,7 +389,7 @@ namespace IxvaVo
 
             if (ActiveUiElements.Count <= 0)
             {
-               _Mouse_Cursor.Hide_Mouse_Curser();
+               _Mouse_Cursor.Hide_Mouse_Cursor();
                
             }
         }
