@@ -183,62 +183,62 @@ namespace IxvaVo
 
                             if (DataBase.GameWorld_UsersEntities_Dictionary.ContainsKey(PublicID) == true)
                             {
-                                JSONObject EntityArray = dratelin_Net_Input_Sequence_Renderer.serverReconciliation["SnapShot_Array"][i]; // JsonUnity
+                                JSONObject EntitySnapShot = dratelin_Net_Input_Sequence_Renderer.serverReconciliation["SnapShot_Array"][i]; // JsonUnity
 
-                                if (EntityArray.HasField("Inventory"))
+                                if (EntitySnapShot.HasField("Inventory"))
                                 {
                                     Debug.Log("Inventory");
                                 }
 
-                                if (EntityArray.HasField("Life_Progress"))
+                                if (EntitySnapShot.HasField("Life_Progress"))
                                 {
                                     Debug.Log("Life_Progress");
 
                                 }
 
-                                if (EntityArray.HasField("Wealth"))
+                                if (EntitySnapShot.HasField("Wealth"))
                                 {
                                     Debug.Log("Wealth");
 
                                 }
 
-                                if (EntityArray.HasField("Soul_Location"))
+                                if (EntitySnapShot.HasField("Soul_Location"))
                                 {
                                     Debug.Log("Soul_Location");
                                 }
 
                                 // Update game object physical location
-                                if (EntityArray.HasField("Body_Location") && PublicID != DeviceUser_PublicID)
+                                if (EntitySnapShot.HasField("Body_Location") && PublicID != DeviceUser_PublicID)
                                 {
 
-                                    DataBase.GameWorld_UsersEntities_Dictionary[PublicID].thisGlobalUser.transform.SetPositionAndRotation(new Vector3(EntityArray["Body_Location"]["POSITION"]["x"].f, EntityArray["Body_Location"]["POSITION"]["y"].f, EntityArray["Body_Location"]["POSITION"]["z"].f), Quaternion.Euler(new Vector3(EntityArray["Body_Location"]["ROTATION"]["x"].f, EntityArray["Body_Location"]["ROTATION"]["y"].f, EntityArray["Body_Location"]["ROTATION"]["z"].f)));
+                                    DataBase.GameWorld_UsersEntities_Dictionary[PublicID].thisGlobalUser.transform.SetPositionAndRotation(new Vector3(EntitySnapShot["Body_Location"]["POSITION"]["x"].f, EntitySnapShot["Body_Location"]["POSITION"]["y"].f, EntitySnapShot["Body_Location"]["POSITION"]["z"].f), Quaternion.Euler(new Vector3(EntitySnapShot["Body_Location"]["ROTATION"]["x"].f, EntitySnapShot["Body_Location"]["ROTATION"]["y"].f, EntitySnapShot["Body_Location"]["ROTATION"]["z"].f)));
                                 }
 
-                                if (EntityArray.HasField("Character_Identity"))
+                                if (EntitySnapShot.HasField("Character_Identity"))
                                 {
                                     Debug.Log("Character_Identity");
 
                                 }
 
-                                if (EntityArray.HasField("Character_AbilityScore"))
+                                if (EntitySnapShot.HasField("Character_AbilityScore"))
                                 {
                                     Debug.Log("Character_AbilityScore");
 
                                 }
 
-                                if (EntityArray.HasField("Character_Body_Identity"))
+                                if (EntitySnapShot.HasField("Character_Body_Identity"))
                                 {
                                     Debug.Log("Character_Body_Identity");
 
                                 }
 
-                                if (EntityArray.HasField("Character_Body_Endurance"))
+                                if (EntitySnapShot.HasField("Character_Body_Endurance"))
                                 {
                                     Debug.Log("Character_Body_Endurance");
 
                                 }
 
-                                if (EntityArray.HasField("Character_Body_Movement_Stat"))
+                                if (EntitySnapShot.HasField("Character_Body_Movement_Stat"))
                                 {
                                     Debug.Log("Character_Body_Movement_Stat");
                                     if (PublicID == DeviceUser_PublicID)
