@@ -308,14 +308,14 @@ namespace IxvaVo
 
                                     if (Network_Server_Udp_SnapShot.data().HasField("R_ANo_SNo"))
                                     {
-                                        var receivcedAckNo = Network_Server_Udp_SnapShot.data()["R_ANo_SNo"][0].f;
+                                        var receivedAckNo = Network_Server_Udp_SnapShot.data()["R_ANo_SNo"][0].f;
                                         var receivedSeqNo = Network_Server_Udp_SnapShot.data()["R_ANo_SNo"][1].f;
 
                                         if(Input_Frames_Awaiting_Acknowledgment.Count > 0)
                                         {
                                             if (Input_Frames_Awaiting_Acknowledgment.Peek().Frame_Input_Sequence_Renderers_Awaiting_Acknowledgement.Count > 0)
                                             {
-                                                if (Input_Frames_Awaiting_Acknowledgment.Peek().Frame_Input_Sequence_Renderers_Awaiting_Acknowledgement.Peek().AckNo == receivcedAckNo)
+                                                if (Input_Frames_Awaiting_Acknowledgment.Peek().Frame_Input_Sequence_Renderers_Awaiting_Acknowledgement.Peek().AckNo == receivedAckNo)
                                                 {
                                                     if (Input_Frames_Awaiting_Acknowledgment.Peek().Frame_Input_Sequence_Renderers_Awaiting_Acknowledgement.Peek().SeqNo == receivedSeqNo)
                                                     {
