@@ -29,8 +29,7 @@ namespace IxvaVo
 
         public float GetAngle()
         {
-             float result = CheckAngle(transform.eulerAngles.x);
-            return result;
+            return CheckAngle(transform.eulerAngles.x);
 
         }
 
