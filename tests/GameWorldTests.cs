@@ -149,12 +149,12 @@ public class GameWorldTests : GameTest
     {
         var user = OnlineGame("Tester");
         var acks = new List<(int, int)>();
-        Dratelin_Net._Script.udpComponnet.OnMelvoLorMessageReceived += (name, e) =>
+        Dratelin_Net._Script.udpComponent.OnMelvoLorMessageReceived += (name, e) =>
         {
             if (name == "SnapShot") acks.Add(((int)e.data()["R_ANo_SNo"][0].f, (int)e.data()["R_ANo_SNo"][1].f));
         };
         // A handler that fails on the first snapshot stops none of the later ones.
-        Dratelin_Net._Script.udpComponnet.OnMelvoLorMessageReceived += (name, e) => { if (acks.Count == 1) throw new InvalidOperationException("handler failed"); };
+        Dratelin_Net._Script.udpComponent.OnMelvoLorMessageReceived += (name, e) => { if (acks.Count == 1) throw new InvalidOperationException("handler failed"); };
         var camera = user._NetworkCamera.GetComponentInChildren<Camera>();
         Assert.False(camera.enabled);
         Assert.True(Until(() => camera.enabled));
@@ -200,7 +200,7 @@ public class GameWorldTests : GameTest
     {
         var user = OnlineGame("Tester");
         bool doubled = false, lose = false, lost = false;
-        var udp = Dratelin_Net._Script.udpComponnet;
+        var udp = Dratelin_Net._Script.udpComponent;
         var received = user._Network_Manager.Network_UDP_Packets_Recieved_Events;
         udp.OnMelvoLorMessageReceived += (name, e) =>
         {

@@ -211,7 +211,7 @@ namespace IxvaVo
                     DeviceUser_Input_Update.Frame_Input_Sequence_Renderers_Awaiting_Acknowledgement.Enqueue(DeviceUserInput);
                     if (!GameWorld._Script.isOffline)
                     {
-                        Dratelin_Net._Script.udpComponnet.Send(DeviceUser_Predicted_Entities_Frame_State);
+                        Dratelin_Net._Script.udpComponent.Send(DeviceUser_Predicted_Entities_Frame_State);
                     }
                     SeqNo++;
                 }

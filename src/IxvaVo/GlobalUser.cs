@@ -282,7 +282,7 @@ namespace IxvaVo
 
         private void Subscribe()
         {
-            Dratelin_Net._Script.udpComponnet.OnMelvoLorMessageReceived += UDP_Listener;
+            Dratelin_Net._Script.udpComponent.OnMelvoLorMessageReceived += UDP_Listener;
             Dratelin_Net._Script.tcpComponent.OnMelvoLorMessageReceived += Tcp_Listener;
         }
 
@@ -290,7 +290,7 @@ namespace IxvaVo
         {
             if(Dratelin_Net._Script != null)
             {
-                Dratelin_Net._Script.udpComponnet.OnMelvoLorMessageReceived -= UDP_Listener;
+                Dratelin_Net._Script.udpComponent.OnMelvoLorMessageReceived -= UDP_Listener;
                 Dratelin_Net._Script.tcpComponent.OnMelvoLorMessageReceived -= Tcp_Listener;
             }
         }

@@ -39,16 +39,16 @@ namespace MelvoLor{
 
         public event Action OnDratelinNet_Connected;
 
-		public Dratelin_Net_UDP udpComponnet { get; set; }
+		public Dratelin_Net_UDP udpComponent { get; set; }
 		public Dratelin_Net_TCP tcpComponent { get; set; }
 
 
 		void Start(){
-            udpComponnet = GetComponent<Dratelin_Net_UDP>();
+            udpComponent = GetComponent<Dratelin_Net_UDP>();
             tcpComponent = GetComponent<Dratelin_Net_TCP>();
 
 
-            tcpComponent.OnOpen += udpComponnet.Connect;
+            tcpComponent.OnOpen += udpComponent.Connect;
 
             if(AutoConnect)
                 Connect_On_Start();
@@ -56,7 +56,7 @@ namespace MelvoLor{
 
         void FixedUpdate()
 		{
-			if(udpComponnet.isStreaming == true && tcpComponent.connected == true){
+			if(udpComponent.isStreaming == true && tcpComponent.connected == true){
 				if(Connected == false){
 					Connected = true;
 					Initialize_TCP_UDP_Components_Connection_Success_Variables();
@@ -108,11 +108,11 @@ namespace MelvoLor{
             while(Connected)
             {
                 try{
-                    lock (udpComponnet.NetworkEvent_Pool_Dictionary)
-                    if(udpComponnet.NetworkEvent_Pool_Dictionary.ContainsKey(udpComponnet.prefabID) && udpComponnet.NetworkEvent_Pool_Dictionary[udpComponnet.prefabID].Count > 0)
+                    lock (udpComponent.NetworkEvent_Pool_Dictionary)
+                    if(udpComponent.NetworkEvent_Pool_Dictionary.ContainsKey(udpComponent.prefabID) && udpComponent.NetworkEvent_Pool_Dictionary[udpComponent.prefabID].Count > 0)
                     {
-						DratelinNetEvent_UDP currentNetworkEvent = udpComponnet.NetworkEvent_Pool_Dictionary[udpComponnet.prefabID].Dequeue();
-						udpComponnet.Emit_Recieved_Udp_Packet(currentNetworkEvent.event_name, currentNetworkEvent);
+						DratelinNetEvent_UDP currentNetworkEvent = udpComponent.NetworkEvent_Pool_Dictionary[udpComponent.prefabID].Dequeue();
+						udpComponent.Emit_Recieved_Udp_Packet(currentNetworkEvent.event_name, currentNetworkEvent);
                     }
                 }catch(Exception e){
                     Debug.LogError(e.Message);
@@ -125,7 +125,7 @@ namespace MelvoLor{
         }
         void OnApplicationQuit()
 		{
-            tcpComponent.OnOpen -= udpComponnet.Connect;
+            tcpComponent.OnOpen -= udpComponent.Connect;
 		}
     }
 }

@@ -58,7 +58,7 @@ namespace MelvoLor{
 							DratelinNet_Udp_Authentication_RequestTemplate Request_PacketTemplate = new DratelinNet_Udp_Authentication_RequestTemplate();
 							Request_PacketTemplate.event_name = "Auth_Client_UDP";
 							Request_PacketTemplate._id = LoginClient._Script.DeviceUser_PrivateID;
-							Dratelin_Net._Script.udpComponnet.Send(Request_PacketTemplate);
+							Dratelin_Net._Script.udpComponent.Send(Request_PacketTemplate);
 							print("Udp Auth request Send");
 						}
 						reconnectTrials = reconnectTrials + 1;
