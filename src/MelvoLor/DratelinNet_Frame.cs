@@ -7,8 +7,8 @@ namespace MelvoLor{
 		public Queue<IxvaVo.Dratelin_Net_Input_Sequence_Renderer> Frame_Input_Sequence_Renderers = new Queue<IxvaVo.Dratelin_Net_Input_Sequence_Renderer>();
 		public Queue<IxvaVo.Dratelin_Net_Input_Sequence_Renderer> Frame_Input_Sequence_Renderers_Awaiting_Acknowledgement = new Queue<IxvaVo.Dratelin_Net_Input_Sequence_Renderer>();
 		public Queue<IxvaVo.Dratelin_Net_Input_Sequence_Renderer> Acknowledged_Input_Sequence_Renderers = new Queue<IxvaVo.Dratelin_Net_Input_Sequence_Renderer>();
-		public int Default_Resent_Amount = new int();
-		public int Total_Resent = new int();
+		public int Default_Resent_Amount = 0;
+		public int Total_Resent = 0;
 		public bool isAcknowledge = false;
 	}
 }
