@@ -23,7 +23,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 8: components and prototypes put on objects as the host's `add` does, driven by frames and input.
+// Components and prototypes put on objects as the host's `add` does, driven by frames and input.
 public class ComponentTests : GameTest
 {
     const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
