@@ -5,7 +5,7 @@ public class MapGenerator : MonoBehaviour
     public Transform tilePrefab;
     public Vector2 mapSize;
     public float Outline_Percent = 0.1f;
-    private bool updating;
+    private bool mapGenerated;
     void Start()
     {
 
@@ -13,10 +13,10 @@ public class MapGenerator : MonoBehaviour
 
     private void FixedUpdate()
     {
-        if (!updating)
+        if (!mapGenerated)
         {
             GenerateMap();
-            updating = true;
+            mapGenerated = true;
         }
     }
 
