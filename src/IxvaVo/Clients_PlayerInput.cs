@@ -374,8 +374,7 @@ namespace IxvaVo
             {
                 if (DeviceUser_Input_Udp_Send_Queue.Count == 0 || DeviceUser_Input_Udp_Send_Queue.Peek().Frame_Input_Sequence_Renderers.Count == 4)
                 {
-                    var new_Frame = new DratelinNet_Frame();
-                    DeviceUser_Input_Udp_Send_Queue.Enqueue(new_Frame);
+                    DeviceUser_Input_Udp_Send_Queue.Enqueue(new DratelinNet_Frame());
                 }
                 var IsStored = false;
                 if (DeviceUser_Input_Udp_Send_Queue.Count > 0)
